@@ -55,6 +55,8 @@ namespace CCUI
 			// Children are drawn in the order added, so the background comes first and sits behind
 			// everything. The arrows, added last, draw on top.
 			this.Transition = new CrossFadeTransition();
+			this.Showing += this.onShowing;
+			this.Shown += this.onShown;
 			this.Panel_1.AddChildLast(this._imageBackground);
 			this.Panel_1.AddChildLast(this._imageTitle);
 			this.Panel_1.AddChildLast(this.ImageBox_1);

@@ -840,7 +840,7 @@ namespace CCUI
 					// pushed below the floor the button state tracks.
 					if(_buttonMusicDown.Enabled)
 					{
-						CreaturesAndCastles.AppMain.MusicVolume -= 0.1f;
+						CreaturesAndCastles.AppMain.MusicVolume = (float)System.Math.Round(CreaturesAndCastles.AppMain.MusicVolume - 0.1f, 1);
 						AdjustSound(true);
 					}
 					
@@ -864,7 +864,7 @@ namespace CCUI
 			 	{
 					if(_buttonMusicUp.Enabled)
 					{
-						CreaturesAndCastles.AppMain.MusicVolume += 0.1f;
+						CreaturesAndCastles.AppMain.MusicVolume = (float)System.Math.Round(CreaturesAndCastles.AppMain.MusicVolume + 0.1f, 1);
 						AdjustSound(true);
 					}
 					
@@ -886,7 +886,7 @@ namespace CCUI
 			 	{
 					if(_buttonSoundDown.Enabled)
 					{
-						CreaturesAndCastles.AppMain.SoundVolume -= 0.1f;
+						CreaturesAndCastles.AppMain.SoundVolume = (float)System.Math.Round(CreaturesAndCastles.AppMain.SoundVolume - 0.1f, 1);
 						AdjustSound(false);
 					}
 					
@@ -906,7 +906,7 @@ namespace CCUI
 			 	{
 					if(_buttonSoundUp.Enabled)
 					{
-						CreaturesAndCastles.AppMain.SoundVolume += 0.1f;
+						CreaturesAndCastles.AppMain.SoundVolume = (float)System.Math.Round(CreaturesAndCastles.AppMain.SoundVolume + 0.1f, 1);
 						AdjustSound(false);
 					}
 					

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Sce.PlayStation.Core;
-using Sce.PlayStation.Core.Base;
 using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.HighLevel.GameEngine2D;
@@ -361,7 +360,7 @@ namespace CreaturesAndCastles
 			var speed = _actorPathInfo.ActorDefinition.GetTagValue("speed");
 			_maxSpeed = speed != null? ConversionHelper.ToSingleSafe(speed) : _maxSpeed;
 			var touch = _actorPathInfo.ActorDefinition.GetTagValue("touchRadius");
-			_touchRadius = touch != null? ConversionHelper.ToSingleSafe(touch) : (float)Math.Sqrt(Math.Pow(actorInfo.ActorDefinition.Height, 2) * Math.Pow(actorInfo.ActorDefinition.Width, 2));
+			_touchRadius = touch != null? ConversionHelper.ToSingleSafe(touch) : (float)System.Math.Sqrt(System.Math.Pow(actorInfo.ActorDefinition.Height, 2) * System.Math.Pow(actorInfo.ActorDefinition.Width, 2));
 			_layer = _actorPathInfo.ActorDefinition.GetTagValue("layer", "actor");
 			
 			_collisionRadius = ConversionHelper.ToSingleSafe(_actorPathInfo.ActorDefinition.GetTagValue("collisionRadius", "0"));
@@ -482,7 +481,7 @@ namespace CreaturesAndCastles
 			TextureLoadHelper.UnadjustTextureCoordinates(ref u1, ref v1, ref u2, ref v2, info.TextureSizef.X, info.TextureSizef.Y);
 			
 			// Abs keeps the size positive when coordinates run backwards.
-			var frameSize = new Vector2(Math.Abs(u2 - u1) * info.TextureSizef.X, Math.Abs(v2 - v1) * info.TextureSizef.Y);
+			var frameSize = new Vector2(System.Math.Abs(u2 - u1) * info.TextureSizef.X, System.Math.Abs(v2 - v1) * info.TextureSizef.Y);
 			
 			var SpriteScaleVector = new Vector2(1.0f / _actorPathInfo.ActorDefinition.Width, 1.0f / _actorPathInfo.ActorDefinition.Height); // Preserved from initial version
 			
@@ -1050,8 +1049,8 @@ namespace CreaturesAndCastles
 			}
 			else
 			{
-				var velocityX = Math.Abs(_currentVelocity.X);
-				var velocityY = Math.Abs(_currentVelocity.Y);
+				var velocityX = System.Math.Abs(_currentVelocity.X);
+				var velocityY = System.Math.Abs(_currentVelocity.Y);
 				
 				// Different logic if we have a direction, return the most likely animation direction
 				if(velocityX > velocityY) {

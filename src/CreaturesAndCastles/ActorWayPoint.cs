@@ -38,7 +38,7 @@ namespace CreaturesAndCastles
 			float Y, 
 			int WaitTicks, 
 			ActorAction.DirectionOfTravel Direction,
-			Dictionary<string, string> Tags
+			Dictionary<string, string> Tags = null
 		) {
 			ActorWayPoint waypoint = null;
 			// The lock covers both the count check and the pop, so two threads cannot take the

@@ -23,6 +23,16 @@ namespace CreaturesAndCastles
 		public static bool SongChanged { get; set; }
 		public static int CurrentSong { get; set; }
 		/// <summary>
+		/// Names the indices of Songs; the menu song is the main theme at index 0.
+		/// </summary>
+		public static class AssetList
+		{
+			public static class Music
+			{
+				public enum Index { Uestion = 0 }
+			}
+		}
+		/// <summary>
 		/// Setting master or music volume updates the current song at once as their product.
 		/// </summary>
 		public static float MasterVolume

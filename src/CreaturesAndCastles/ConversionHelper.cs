@@ -23,7 +23,7 @@ namespace CreaturesAndCastles
         /// </summary>
         /// <param name="hex">The hex to convert. Should be in the following format : RRGGBB or RRGGBBAA</param>
         /// <returns>The color.</returns>
-        public static Vector4 ColorFromHex(string hex)
+        public static Vector4 ColorFromHex(this string hex)
         {
             // Named colors are matched before hex parsing, case- and whitespace-insensitively.
             switch (hex.ToLower().Trim())
@@ -67,7 +67,7 @@ namespace CreaturesAndCastles
             
         }
         
-        public static float  ToSingleSafe( object SingleValue )
+        public static float  ToSingleSafe( this object SingleValue )
         {
             // Parses through a string so any object convertible to text works; unparsable text
             // throws despite the name.

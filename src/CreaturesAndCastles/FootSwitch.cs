@@ -36,7 +36,7 @@ namespace CreaturesAndCastles
 		
 		protected override ActorAction GetCurrentAction ()
 		{
-			LastAction.Animation = _isClosed ? ActorAction.AnimationType.Closed : ActorAction.AnimationType.Normal;
+			LastAction.Animation = _isClosed ? ActorAction.AnimationType.Closed : ActorAction.AnimationType.Default;
 			return LastAction;
 		}
 		

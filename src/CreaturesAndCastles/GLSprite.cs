@@ -11,7 +11,7 @@ namespace CreaturesAndCastles
 		}
 
 		public static SpriteUV MakeSprite(float x, float y, float width, float height, 
-		                                  float u1, float v1, float u2, float v2, Vector4 color, float angle)
+		                                  float u1, float v1, float u2, float v2, Vector4 color, float angle = 0)
 		{
 			SpriteUV sprite = new SpriteUV();
 

@@ -42,4 +42,12 @@ namespace CreaturesAndCastles
 		}
 		public static int VirtualScreenWidth = 960;
 	}
+
+	/// <summary>
+	/// Priority passed to ScheduleUpdate; the other scenes pass 1.
+	/// </summary>
+	public enum UpdatePriority
+	{
+		NormalUpdate = 1
+	}
 }

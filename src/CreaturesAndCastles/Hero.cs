@@ -594,7 +594,7 @@ namespace CreaturesAndCastles
             {
                 // Dazzled or burrowing baddies do no harm. A Grim Reaper only fails the level
                 // while IsDeadly is true.
-                result = (other is GrimReaper) && !((GrimReaper)other).IsDeadly ? CollisionResult.Continue : CollisionResult.Fail;
+                result = (other is GrimReaper) && !((GrimReaper)other).IsDeadly ? CollisionResult.None : CollisionResult.Fail;
             }
 
             // Check for trap collision

@@ -6,13 +6,12 @@ using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
-using CCUI = CreaturesAndCastles.UI;
 using Sce.PlayStation.HighLevel.UI;
 using System.Linq;
 
 namespace CreaturesAndCastles
 {
-	public class InGameScene : Scene
+	public class InGameScene : Sce.PlayStation.HighLevel.GameEngine2D.Scene
 	{
 		/// <summary>
 		/// Contains the state values that this level instance uses to control it's operation.
@@ -465,7 +464,7 @@ namespace CreaturesAndCastles
 			foreach(PositionedTile tile in level.PositionedTiles.OrderBy(x => x.Tile.Source)) {
 
 				// Drop in the tile, but chose to add it to two different sprite managers based on whether it's a floor or wall tile
-				SpriteList actListManager = tagMap[tile.X, tile.Y] ? _floorTileManager : _wallTileManager;
+				SpriteList actListManager = tagMap[(int)tile.X, (int)tile.Y] ? _floorTileManager : _wallTileManager;
 				actListManager.AddChild( GLSprite.MakeSprite( tile.X, tile.Y, 
 				                             tile.Width, tile.Height, 
 				                             tile.Tile.U1, tile.Tile.V1,
@@ -1048,8 +1047,8 @@ namespace CreaturesAndCastles
 							ActorAction.DirectionOfTravel.NONE));
 					} else {
 						// Only after he has stopped moving
-						if( Math.Abs(_hero.X - treasure.X) < (float)0.05f && 
-							Math.Abs(_hero.Y - treasure.YCenter) < (float)0.05f &&
+						if( System.Math.Abs(_hero.X - treasure.X) < (float)0.05f && 
+							System.Math.Abs(_hero.Y - treasure.YCenter) < (float)0.05f &&
 							!_hero.IsMoving)
 						{
 							// And while we're in this state 

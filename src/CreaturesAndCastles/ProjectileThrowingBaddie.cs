@@ -173,19 +173,19 @@ namespace CreaturesAndCastles
                         // Distance must be positive, so a hero behind the thrower is never
                         // targeted.
                         heroToThrowerDistance = Hero.YCenter - YCenter;
-                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint &&  Math.Abs(Hero.XCenter - XCenter) <= delta;
+                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint &&  System.Math.Abs(Hero.XCenter - XCenter) <= delta;
                         break;
                 case ActorAction.DirectionOfTravel.DOWN:
                         heroToThrowerDistance = YCenter - Hero.YCenter;
-                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && Math.Abs(Hero.XCenter - XCenter) <= delta;
+                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && System.Math.Abs(Hero.XCenter - XCenter) <= delta;
                         break;
                 case ActorAction.DirectionOfTravel.LEFT:
                         heroToThrowerDistance = XCenter - Hero.XCenter;
-                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && Math.Abs(Hero.YCenter - YCenter) <= delta;
+                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && System.Math.Abs(Hero.YCenter - YCenter) <= delta;
                         break;
                 case ActorAction.DirectionOfTravel.RIGHT:
                         heroToThrowerDistance = Hero.XCenter - XCenter;
-                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && Math.Abs(Hero.YCenter - YCenter) <= delta;
+                        throwConditions = heroToThrowerDistance > 0.0f && heroToThrowerDistance <= throwEndPoint && System.Math.Abs(Hero.YCenter - YCenter) <= delta;
                         break;
                 default: break;
             

@@ -9,9 +9,12 @@ namespace CreaturesAndCastles
 {
 
 	[Serializable]
-	public class SaveInfo : ISerializable
+	public class SaveInfo : ISerializable, IDeserializationCallback
 	{
 		public List<LevelSetSaveInfo> LevelSetList;
+		// The formatter fills this array only after the constructor below has run, so the list
+		// takes its items once deserialization is complete.
+		private LevelSetSaveInfo[] _levelSetArray;
 
 		public SaveInfo() : base()
 		{
@@ -20,12 +23,16 @@ namespace CreaturesAndCastles
 
 		public SaveInfo(SerializationInfo info, StreamingContext context) : this()
 		{
-			LevelSetList.AddRange((LevelSetSaveInfo[])info.GetValue("LevelSetList", typeof(LevelSetSaveInfo[])));
+			_levelSetArray = (LevelSetSaveInfo[])info.GetValue("LevelSetList", typeof(LevelSetSaveInfo[]));
 
 		}
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("LevelSetList", LevelSetList.ToArray());
+		}
+		public void OnDeserialization(object sender)
+		{
+			LevelSetList.AddRange(_levelSetArray);
 		}
 	}
 
@@ -38,10 +45,14 @@ namespace CreaturesAndCastles
 	}
 
 	[Serializable]
-	public class LevelSetSaveInfo : ISerializable
+	public class LevelSetSaveInfo : ISerializable, IDeserializationCallback
 	{
 		public List<LevelSaveInfo> LevelInfoList;
 		public List<HighScoreSave> HighScoreList;
+		// The formatter fills these arrays only after the constructor below has run, so the
+		// lists take their items once deserialization is complete.
+		private LevelSaveInfo[] _levelInfoArray;
+		private HighScoreSave[] _highScoreArray;
 		public int CurrentLevelIndex;
 		public string Name;
 		public int CurrentNumberHearts;
@@ -57,8 +68,8 @@ namespace CreaturesAndCastles
 		{
 			CurrentLevelIndex = (int)info.GetValue("CurrentLevelIndex", typeof(int));
 			Name = (string)info.GetValue("Name", typeof(string));
-			LevelInfoList.AddRange((LevelSaveInfo[])info.GetValue("LevelInfoList", typeof(LevelSaveInfo[])));
-			HighScoreList.AddRange((HighScoreSave[])info.GetValue("HighScoreList", typeof(HighScoreSave[])));
+			_levelInfoArray = (LevelSaveInfo[])info.GetValue("LevelInfoList", typeof(LevelSaveInfo[]));
+			_highScoreArray = (HighScoreSave[])info.GetValue("HighScoreList", typeof(HighScoreSave[]));
 			CurrentNumberHearts = (int)info.GetValue("CurrentNumberHearts", typeof(int));
 			TotalGoldCount = (int)info.GetValue("TotalGoldCount", typeof(int));
 		}
@@ -70,6 +81,11 @@ namespace CreaturesAndCastles
 			info.AddValue("Name", Name);
 			info.AddValue("CurrentNumberHearts", CurrentNumberHearts);
 			info.AddValue("TotalGoldCount", TotalGoldCount);
+		}
+		public void OnDeserialization(object sender)
+		{
+			LevelInfoList.AddRange(_levelInfoArray);
+			HighScoreList.AddRange(_highScoreArray);
 		}
 	}
 

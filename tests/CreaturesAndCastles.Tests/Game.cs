@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CreaturesAndCastles.Tests
+{
+	/// <summary>
+	/// Runs the built program as a user does: an input script on standard input, and what it
+	/// prints. Tests share /Application and /Documents, so they run one at a time.
+	/// </summary>
+	public static class Game
+	{
+		public const string SaveFile = "/Documents/SaveFile.bin";
+
+		// The splash ignores the first frames; a touch then leaves it.
+		public const string ToCharacterSelect = "wait 2\ntouch 480 272\nwait 2\n";
+		public const string ToAdventureSelect = ToCharacterSelect + "touch 110 394\nwait 2\n";
+		public const string ToMedievalSave = ToAdventureSelect + "touch 200 200\nwait 2\n";
+		public const string ToDarkCastleSave = ToAdventureSelect + "touch 700 200\nwait 2\n";
+
+		public static string Run(string script)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "CreaturesAndCastles.dll") + "\"");
+			start.RedirectStandardInput = true;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			start.UseShellExecute = false;
+			using (Process process = Process.Start(start))
+			{
+				System.Threading.Tasks.Task<string> errors = process.StandardError.ReadToEndAsync();
+				process.StandardInput.Write(script);
+				process.StandardInput.Close();
+				string output = process.StandardOutput.ReadToEnd();
+				Assert.True(process.WaitForExit(120000), "the program did not end");
+				Assert.True(process.ExitCode == 0, output + errors.Result);
+				return output;
+			}
+		}
+
+		/// <summary>Each block that a `screen` command printed, in order.</summary>
+		public static List<string> Screens(string output)
+		{
+			return output.Split(new[] { "screen:\n" }, StringSplitOptions.None).Skip(1)
+				.Select(s => s.Substring(0, s.IndexOf("end screen"))).ToList();
+		}
+
+		/// <summary>The line of the widget or sprite with this name in a screen.</summary>
+		public static string Line(string screen, string name)
+		{
+			return screen.Split('\n').FirstOrDefault(l => l.Contains(" name=" + name + " ")) ?? "";
+		}
+
+		public static void StartWithoutSave()
+		{
+			File.Delete(SaveFile);
+		}
+	}
+}
