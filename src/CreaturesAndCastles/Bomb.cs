@@ -15,6 +15,7 @@ namespace CreaturesAndCastles
             base(Level, ActorInfo)
         {
             _isDead = false;
+            _isSuper = ActorInfo.ActorType == ActorDefinitionInfo.ActorTypeEnum.superbomb;
         }
 
         public override bool NeedsDeathObserver { get { return true; } }

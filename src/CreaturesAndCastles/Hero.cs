@@ -747,6 +747,8 @@ namespace CreaturesAndCastles
             CurrentPosition = _snapshotPosition;
             CurrentVelocity = Vector2.Zero;
             LastAction = DefaultAction;
+            // A pad-driven hero has no path: it only steps back and stops, and the pad moves it on.
+            if (this.ActorPathInfo.WayPoints.Count == 0) return;
 
             List<ActorWayPoint> future = null;
             int pathLength = 0;

@@ -59,5 +59,18 @@ namespace CreaturesAndCastles.Tests
 		{
 			File.Delete(SaveFile);
 		}
+
+		/// <summary>A save whose adventure stands at this level, as if each level before it was won with 100 gold.</summary>
+		public static void StartAtLevel(bool medieval, int level)
+		{
+			Directory.CreateDirectory("/Documents");
+			StartWithoutSave();
+			CreaturesAndCastlesGameSettings.LoadSave();
+			Global.Medieval = medieval;
+			for (int i = 1; i < level; i++)
+			{
+				CreaturesAndCastlesGameSettings.Instance.CompleteLevel(100, 5);
+			}
+		}
 	}
 }
