@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -53,6 +54,17 @@ namespace CreaturesAndCastles.Tests
 		public static string Line(string screen, string name)
 		{
 			return screen.Split('\n').FirstOrDefault(l => l.Contains(" name=" + name + " ")) ?? "";
+		}
+
+		/// <summary>
+		/// Where the first sprite drawn with this texture (a file under Content/Textures) stands in a
+		/// screen: x and y in screen pixels, y growing upwards.
+		/// </summary>
+		public static float[] SpriteAt(string screen, string texture)
+		{
+			string line = screen.Split('\n').First(l => l.StartsWith("sprite:") && l.EndsWith("texture=/Application/Content/Textures/" + texture));
+			string[] at = line.Split('(', ',', ')');
+			return new[] { float.Parse(at[1], CultureInfo.InvariantCulture), float.Parse(at[2], CultureInfo.InvariantCulture) };
 		}
 
 		public static void StartWithoutSave()

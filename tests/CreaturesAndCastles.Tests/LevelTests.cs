@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace CreaturesAndCastles.Tests
@@ -47,6 +48,71 @@ namespace CreaturesAndCastles.Tests
 			Assert.Contains("Button name=_btnContinue", screens[1]);
 			Assert.Contains("text=\"Level 2\"", screens[1]);
 			Assert.Contains("text=\"Level 2: ", screens[2]);
+		}
+
+		[Fact]
+		public void ThePadAndTheStickMoveTheHeroAndWallsStopIt()
+		{
+			Game.StartWithoutSave();
+			string output = Game.Run(Game.ToCharacterSelect + "touch 860 380\nwait 2\ntouch 700 200\nwait 2\n" + NewGame
+				+ "press Enter\nwait 2\npress Up 30\nscreen\npress Left 60\nscreen\nstick 1 0 30\nscreen\n");
+			List<string> screens = Game.Screens(output);
+
+			Assert.Contains("music: /Application/Content/Audio/Music/darkcastle.mp3", output);
+			// The start lies in a corridor one tile high: the wall above stops the hero within a
+			// third of a tile, the wall behind it likewise, and the open corridor lets it on.
+			Assert.Equal(126.4f, Game.SpriteAt(screens[0], "hero_female.png")[0]);
+			Assert.InRange(Game.SpriteAt(screens[0], "hero_female.png")[1], 273f, 290f);
+			Assert.InRange(Game.SpriteAt(screens[1], "hero_female.png")[0], 110f, 126f);
+			Assert.InRange(Game.SpriteAt(screens[2], "hero_female.png")[0], 140f, 200f);
+		}
+
+		[Fact]
+		public void PauseSettingsReplayRestartAndLevelSelectInALevel()
+		{
+			Game.StartWithoutSave();
+			string time = "Label name=_lblCurrentTime";
+			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + NewGame + "press Enter\nwait 2\npress Start\nwait 30\nscreen\n"
+				+ "wait 30\nscreen\npress Start\nwait 30\nscreen\ntouch 933 26\nwait 2\nscreen\ntouch 488 478\nwait 30\nscreen\n"
+				+ "press Select\nwait 2\ntouch 261 437\nwait 5\nscreen\npress Enter\nwait 30\ntouch 933 79\nwait 2\nscreen\n"
+				+ "touch 599 306\nwait 2\nscreen\ntouch 933 79\nwait 2\ntouch 367 306\nwait 5\nscreen\n"
+				+ "press Select\nwait 2\ntouch 691 436\nwait 5\nscreen\n"));
+
+			Assert.Contains("image=/Application/assets/InstructionOverlay.png", screens[0]);
+			Assert.Equal(Game.Line(screens[0], "_lblCurrentTime"), Game.Line(screens[1], "_lblCurrentTime"));
+			Assert.DoesNotContain("InstructionOverlay", screens[2]);
+			Assert.NotEqual(Game.Line(screens[1], "_lblCurrentTime"), Game.Line(screens[2], "_lblCurrentTime"));
+			Assert.Contains("ui: GameUIS, SettingsUIS", screens[3]);
+			Assert.Contains("ui: GameUIS\n", screens[4]);
+			Assert.NotEqual(Game.Line(screens[2], "_lblCurrentTime"), Game.Line(screens[4], "_lblCurrentTime"));
+			// Replay: the level starts again behind the ready panel.
+			Assert.Contains("name=_readyPanel", screens[5]);
+			Assert.Contains(time + " at=(44,498) size=(100,36) text=\"60.00\"", screens[5]);
+			Assert.Contains("text=\"Restart Level?\"", screens[6]);
+			Assert.DoesNotContain("Restart Level?", screens[7]);
+			Assert.DoesNotContain("text=\"60.00\"", screens[7]);
+			Assert.Contains("name=_readyPanel", screens[8]);
+			Assert.Contains("text=\"60.00\"", screens[8]);
+			Assert.Contains("scene: SaveSelectScene", screens[9]);
+		}
+
+		[Fact]
+		public void AfterLevelSixtyFourTheEndScreenRecordsTheRun()
+		{
+			Game.StartAtLevel(true, 64);
+			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + "touch 235 135\nwait 5\nscreen\n"
+				+ "press Enter\nwait 2\npress Right 300\nwait 120\ntouch 686 415\nwait 5\nscreen\ntouch 480 272\nwait 5\nscreen\nwait 120\ntouch 480 272\nwait 5\nscreen\n"));
+
+			Assert.Contains("text=\"Level 64: ", screens[0]);
+			Assert.Contains("scene: EndGameScene", screens[1]);
+			// The end screen waits two seconds before a touch returns to the splash.
+			Assert.Contains("scene: EndGameScene", screens[2]);
+			Assert.Contains("scene: SplashScene", screens[3]);
+			CreaturesAndCastlesGameSettings.LoadSave();
+			LevelSetSaveInfo set = CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[0];
+			Assert.Equal(1, set.CurrentLevelIndex);
+			Assert.Equal(64, set.HighScoreList[0].BestLevel);
+			Assert.True(set.HighScoreList[0].Gold > 6300);
 		}
 	}
 }

@@ -58,6 +58,34 @@ namespace CreaturesAndCastles.Tests
 		}
 
 		[Fact]
+		public void CompletingALevelKeepsItsBestGoldAndMovesOn()
+		{
+			Global.Medieval = false;
+			LevelSetSaveInfo set = CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[1];
+			CreaturesAndCastlesGameSettings.Instance.CompleteLevel(300, 4);
+			set.CurrentLevelIndex = 1;
+			CreaturesAndCastlesGameSettings.Instance.CompleteLevel(100, 2);
+
+			CreaturesAndCastlesGameSettings.LoadSave();
+			set = CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[1];
+			Assert.Equal(300, set.LevelInfoList[0].BestGold);
+			Assert.Equal(2, set.CurrentLevelIndex);
+			Assert.Equal(2, set.CurrentNumberHearts);
+			Assert.Equal(400, set.TotalGoldCount);
+			Assert.Equal(1, CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[0].CurrentLevelIndex);
+		}
+
+		[Fact]
+		public void StarsCountFromFiveThousandUpToTheOptimalScore()
+		{
+			CreaturesAndCastlesGameSettings settings = CreaturesAndCastlesGameSettings.Instance;
+			Assert.Equal(0, settings.GetNumberOfStarsForLevel(0, 1, 4999f, 9000f));
+			Assert.Equal(1, settings.GetNumberOfStarsForLevel(0, 1, 7999f, 9000f));
+			Assert.Equal(2, settings.GetNumberOfStarsForLevel(0, 1, 8000f, 9000f));
+			Assert.Equal(3, settings.GetNumberOfStarsForLevel(0, 1, 9000f, 9000f));
+		}
+
+		[Fact]
 		public void VolumesStayBetweenZeroAndOne()
 		{
 			AppMain.MasterVolume = 1.5f;
