@@ -1,4 +1,4 @@
-// Stand-in for the handheld console's SDK (Sce.PlayStation.*): not the SDK's code. The online service (Sce.PlayStation.Core.Services): for now signed out, and requests answer with empty data.
+// Stand-in for the handheld console's SDK (Sce.PlayStation.*): not the SDK's code. The online service (Sce.PlayStation.Core.Services): signs the local user in at once, and answers requests in-process (JsonHelper.cs keeps the scores).
 using System;
 using System.Threading;
 
@@ -12,33 +12,45 @@ namespace Sce.PlayStation.Core.Services
 
 	public static class Network
 	{
-		/// <summary>Asks to sign in. For now nothing happens: the user stays signed out.</summary>
+		private static NetworkState state = NetworkState.Disconnected;
+
+		/// <summary>Signs the local user in at once: there is no server to ask.</summary>
 		public static void AuthGetTicket()
 		{
+			state = NetworkState.Connected;
 		}
 
 		public static NetworkState State
 		{
-			get { return NetworkState.Disconnected; }
+			get { return state; }
+		}
+
+		/// <summary>The signed-in user's name.</summary>
+		internal static string UserName
+		{
+			get { return System.Environment.UserName; }
 		}
 	}
 
-	/// <summary>A request to the service. For now its answer is empty.</summary>
+	/// <summary>A request to the service, answered in-process when its response is asked for.</summary>
 	public class NetworkRequest : IDisposable
 	{
-		internal NetworkRequest()
+		private readonly Func<string> answer;
+
+		internal NetworkRequest(Func<string> answer)
 		{
+			this.answer = answer;
 		}
 
 		public NetworkResponse GetResponse()
 		{
-			return new NetworkResponse("");
+			return new NetworkResponse(answer());
 		}
 
 		/// <summary>Answers at once: the callback runs before this returns, with the request as AsyncState.</summary>
 		public IAsyncResult BeginGetResponse(AsyncCallback callback)
 		{
-			IAsyncResult result = new Answered(this);
+			Answered result = new Answered(this, GetResponse());
 			if (callback != null)
 			{
 				callback(result);
@@ -48,7 +60,7 @@ namespace Sce.PlayStation.Core.Services
 
 		public NetworkResponse EndGetResponse(IAsyncResult result)
 		{
-			return GetResponse();
+			return ((Answered)result).Response;
 		}
 
 		public void Dispose()
@@ -60,11 +72,13 @@ namespace Sce.PlayStation.Core.Services
 			private readonly object state;
 			private readonly ManualResetEvent done = new ManualResetEvent(true);
 
-			internal Answered(object state)
+			internal Answered(object state, NetworkResponse response)
 			{
 				this.state = state;
+				Response = response;
 			}
 
+			internal NetworkResponse Response { get; private set; }
 			public object AsyncState { get { return state; } }
 			public WaitHandle AsyncWaitHandle { get { return done; } }
 			public bool CompletedSynchronously { get { return true; } }

@@ -92,7 +92,7 @@ namespace CreaturesAndCastles.Tests
 				+ "touch 44 517\nwait 2\nscreen\ntouch 40 515\nwait 2\nscreen\n"));
 			Assert.Contains("ui: SaveSelectUIS, ScoreBoardUI", screens[0]);
 			Assert.Contains("text=\"Medieval Scores\"", screens[0]);
-			Assert.Contains("text=\"Server status: not connected.\"", screens[0]);
+			Assert.Contains("text=\"Server status: connected.\"", screens[0]);
 			Assert.Contains("ui: SaveSelectUIS\n", screens[1]);
 			Assert.Contains("scene: AdventureSelectScene", screens[2]);
 		}
