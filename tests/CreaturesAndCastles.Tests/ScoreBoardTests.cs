@@ -6,8 +6,9 @@ namespace CreaturesAndCastles.Tests
 	/// <summary>The online score board, signed in to the stand-in's leaderboard.</summary>
 	public class ScoreBoardTests
 	{
-		// From the victory panel: Menu, a moment for the score to reach the board, then High Scores.
-		const string OpenBoard = "touch 273 414\nwait 600\ntouch 838 517\nwait 5\nscreen\n";
+		// From the victory panel: Menu, a second or so (frames on this screen are quick) for the score,
+		// sent from a worker thread, to reach the board, then High Scores.
+		const string OpenBoard = "touch 273 414\nwait 2000000\ntouch 838 517\nwait 5\nscreen\n";
 		// The popup's rows lie below it, one per list: Friends, Daily, Weekly, Monthly, All Time.
 		const string Popup = "touch 757 28\nwait 2\n";
 
