@@ -43,11 +43,6 @@ namespace Sce.PlayStation.Core
 			return new Vector2(a.X - b.X, a.Y - b.Y);
 		}
 
-		public static Vector2 operator -(Vector2 a)
-		{
-			return new Vector2(-a.X, -a.Y);
-		}
-
 		public static Vector2 operator *(Vector2 a, Vector2 b)
 		{
 			return new Vector2(a.X * b.X, a.Y * b.Y);
@@ -56,16 +51,6 @@ namespace Sce.PlayStation.Core
 		public static Vector2 operator *(Vector2 a, float f)
 		{
 			return new Vector2(a.X * f, a.Y * f);
-		}
-
-		public static Vector2 operator *(float f, Vector2 a)
-		{
-			return new Vector2(a.X * f, a.Y * f);
-		}
-
-		public static Vector2 operator /(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.X / b.X, a.Y / b.Y);
 		}
 
 		public static Vector2 operator /(Vector2 a, float f)

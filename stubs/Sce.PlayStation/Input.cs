@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using Sce.PlayStation.Core.Audio;
 using Sce.PlayStation.HighLevel.GameEngine2D;
@@ -267,31 +266,13 @@ namespace Sce.PlayStation.Core.Input
 			Director director = Director.Instance;
 			Scene scene = director == null ? null : director.CurrentScene;
 			writer.WriteLine("scene: " + (scene == null ? "none" : scene.GetType().Name));
-			WriteUserInterface(writer);
+			Sce.PlayStation.HighLevel.UI.UISystem.WriteScreen(writer);
 			if (scene != null)
 			{
 				Director.WriteSprites(scene, writer);
 			}
 			writer.WriteLine("end screen");
 			writer.Flush();
-		}
-
-		// The UI toolkit (Sce.PlayStation.HighLevel.UI.UISystem.WriteScreen, internal) is a separate
-		// part of this assembly; it is reached by name so that this part builds without it.
-		private static void WriteUserInterface(TextWriter writer)
-		{
-			Type uiSystem = typeof(InputScript).Assembly.GetType("Sce.PlayStation.HighLevel.UI.UISystem");
-			if (uiSystem == null) return;
-			MethodInfo method = uiSystem.GetMethod("WriteScreen", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, new Type[] { typeof(TextWriter) }, null);
-			if (method == null) return;
-			try
-			{
-				method.Invoke(null, new object[] { writer });
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
 		}
 	}
 }
