@@ -23,6 +23,8 @@ namespace CreaturesAndCastles.Tests
 		public const string ToAdventureSelect = ToCharacterSelect + "touch 110 394\nwait 2\n";
 		public const string ToMedievalSave = ToAdventureSelect + "touch 200 200\nwait 2\n";
 		public const string ToDarkCastleSave = ToAdventureSelect + "touch 700 200\nwait 2\n";
+		// The save screen's Continue block enters the saved level.
+		public const string Continue = "touch 235 135\nwait 5\n";
 
 		public static string Run(string script)
 		{

@@ -7,8 +7,6 @@ namespace CreaturesAndCastles.Tests
 	/// <summary>The ways a level is lost, played from the save screen through the program's input script.</summary>
 	public class LevelFailureTests
 	{
-		// The save screen's Continue block enters the saved level.
-		public const string Continue = "touch 235 135\nwait 5\n";
 		public const string ToFemaleAdventureSelect = Game.ToCharacterSelect + "touch 860 380\nwait 2\n";
 		// Level 6: step under the knight's throw line and back out of it, then walk to the wizard's column.
 		public const string PastTheKnight = "press Enter\nwait 2\npress Right 54\npress Left 20\nwait 60\npress Right 196\n";
@@ -18,7 +16,7 @@ namespace CreaturesAndCastles.Tests
 		{
 			// Level 5: one step right, then up onto the pit, which opens under the hero.
 			Game.StartAtLevel(true, 5);
-			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + Continue
+			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + Game.Continue
 				+ "press Enter\nwait 2\npress Right 25\npress Up 20\nwait 30\nscreen\npress Enter\nwait 20\nscreen\n"));
 
 			Assert.Contains("ImageBox name=_imgFailed at=(81,0) size=(800,544) image=/Application/assets/FailPitM.png", screens[0]);
@@ -36,7 +34,7 @@ namespace CreaturesAndCastles.Tests
 		{
 			// Level 6: the hero stops right under the knight, which throws its axe down at her.
 			Game.StartAtLevel(true, 6);
-			List<string> screens = Game.Screens(Game.Run(ToFemaleAdventureSelect + "touch 200 200\nwait 2\n" + Continue
+			List<string> screens = Game.Screens(Game.Run(ToFemaleAdventureSelect + "touch 200 200\nwait 2\n" + Game.Continue
 				+ "press Enter\nwait 2\npress Right 74\nscreen\nwait 20\nscreen\n"));
 
 			Assert.Contains("texture=/Application/Content/Textures/axe.png", screens[0]);
@@ -62,7 +60,7 @@ namespace CreaturesAndCastles.Tests
 				CreaturesAndCastlesGameSettings.Instance.CompleteLevel(100, 1);
 			}
 			// Walking down towards the wizard draws its fireball.
-			List<string> screens = Game.Screens(Game.Run(Game.ToDarkCastleSave + Continue
+			List<string> screens = Game.Screens(Game.Run(Game.ToDarkCastleSave + Game.Continue
 				+ PastTheKnight + "press Down 60\nwait 70\nscreen\ntouch 480 272\nwait 5\nscreen\n"));
 
 			Assert.Contains("Panel name=_gameOverPanel", screens[0]);
@@ -80,7 +78,7 @@ namespace CreaturesAndCastles.Tests
 		public void WhenTheTimeRunsOutTheGrimReaperFollowsTheHeroAndFailsTheLevel()
 		{
 			Game.StartAtLevel(false, 10);
-			List<string> screens = Game.Screens(Game.Run(ToFemaleAdventureSelect + "touch 700 200\nwait 2\n" + Continue
+			List<string> screens = Game.Screens(Game.Run(ToFemaleAdventureSelect + "touch 700 200\nwait 2\n" + Game.Continue
 				+ "screen\npress Enter\nwait 2\npress Right 60\nwait 230\nscreen\nwait 30\nscreen\nwait 60\nscreen\n"));
 
 			// Off-screen behind the ready panel, then where the hero started until the time is up.

@@ -17,7 +17,7 @@ namespace CreaturesAndCastles.Tests
 			Game.StartAtLevel(medieval, level);
 			string hero = female ? "touch 860 380\nwait 2\n" : "touch 110 394\nwait 2\n";
 			string adventure = medieval ? "touch 200 200\nwait 2\n" : "touch 700 200\nwait 2\n";
-			output = Game.Run(Game.ToCharacterSelect + hero + adventure + "touch 235 135\nwait 5\npress Enter\nwait 2\n" + script);
+			output = Game.Run(Game.ToCharacterSelect + hero + adventure + Game.Continue + "press Enter\nwait 2\n" + script);
 			return Game.Screens(output);
 		}
 

@@ -42,7 +42,7 @@ namespace CreaturesAndCastles.Tests
 			// victory panel's Menu button returns to the save screen, whose Continue block enters
 			// the saved level.
 			screens = Game.Screens(Game.Run(Game.ToMedievalSave + "touch 235 385\nwait 2\ntouch 314 310\nwait 5\nscreen\n"
-				+ WinLevelOne + "touch 273 414\nwait 5\nscreen\ntouch 235 135\nwait 5\nscreen\n"));
+				+ WinLevelOne + "touch 273 414\nwait 5\nscreen\n" + Game.Continue + "screen\n"));
 			Assert.Contains("text=\"Level 1: First Steps\"", screens[0]);
 			Assert.Contains("scene: SaveSelectScene", screens[1]);
 			Assert.Contains("Button name=_btnContinue", screens[1]);
@@ -100,7 +100,7 @@ namespace CreaturesAndCastles.Tests
 		public void AfterLevelSixtyFourTheEndScreenRecordsTheRun()
 		{
 			Game.StartAtLevel(true, 64);
-			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + "touch 235 135\nwait 5\nscreen\n"
+			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + Game.Continue + "screen\n"
 				+ "press Enter\nwait 2\npress Right 300\nwait 120\ntouch 686 415\nwait 5\nscreen\ntouch 480 272\nwait 5\nscreen\nwait 120\ntouch 480 272\nwait 5\nscreen\n"));
 
 			Assert.Contains("text=\"Level 64: ", screens[0]);

@@ -30,7 +30,7 @@ namespace CreaturesAndCastles.Tests
 				script += Popup + "touch 757 " + (84 + 56 * list) + "\nwait 2\nscreen\n";
 			}
 			// Level 2: the potion dazzles the monk; then the Dark Castle board.
-			script += "touch 44 517\nwait 2\ntouch 235 135\nwait 5\npress Enter\nwait 2\npress Right 110\npress L\npress Right 250\nwait 120\nscreen\n"
+			script += "touch 44 517\nwait 2\n" + Game.Continue + "press Enter\nwait 2\npress Right 110\npress L\npress Right 250\nwait 120\nscreen\n"
 				+ OpenBoard + "touch 44 517\nwait 2\ntouch 40 515\nwait 2\ntouch 700 200\nwait 2\ntouch 838 517\nwait 5\nscreen\n";
 			List<string> screens = Game.Screens(Game.Run(script));
 
