@@ -71,13 +71,13 @@ namespace CreaturesAndCastles.Tests
 
 		public static void StartWithoutSave()
 		{
+			Directory.CreateDirectory("/Documents");
 			File.Delete(SaveFile);
 		}
 
 		/// <summary>A save whose adventure stands at this level, as if each level before it was won with 100 gold.</summary>
 		public static void StartAtLevel(bool medieval, int level)
 		{
-			Directory.CreateDirectory("/Documents");
 			StartWithoutSave();
 			CreaturesAndCastlesGameSettings.LoadSave();
 			Global.Medieval = medieval;

@@ -8,7 +8,6 @@ namespace CreaturesAndCastles.Tests
 	{
 		public SaveRulesTests()
 		{
-			Directory.CreateDirectory("/Documents");
 			Game.StartWithoutSave();
 			CreaturesAndCastlesGameSettings.LoadSave();
 		}
