@@ -34,16 +34,20 @@ namespace CCUI
 
 
 			// to register an event for the touch of a widget
+			// (it comes on each frame of a touch, so each handler acts on the first one only)
 
 			_buttonBack.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.CharacterSelectScene());
 			};
 
 			_buttonEgyption.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				CreaturesAndCastles.Global.Medieval = false;
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.SaveSelectScene());
 			};
 			_buttonMedieval.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				CreaturesAndCastles.Global.Medieval = true;
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.SaveSelectScene());
 			};
@@ -52,6 +56,7 @@ namespace CCUI
 			// other buttons that replace the scene outright.
 			_buttonSettings.TouchEventReceived += (sender, e) => 
 			{
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				UISystem.PushScene(new SettingsUIS(false));
 			};
 		}

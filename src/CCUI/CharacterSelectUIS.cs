@@ -33,26 +33,31 @@ namespace CCUI
 
             // Each arrow does the same as the hero button of its side. The flag is set before the
             // next scene is built, so it already holds the choice when that scene is created.
+            // The event comes on each frame of a touch; only its first one acts.
             _btnBoyArrow.TouchEventReceived += (object sender, TouchEventArgs e) => 
             {
+                if (Global.PreviousTouches.Count > 0) return;
                 Global.MalePlayer = true;
                 Director.Instance.ReplaceScene(new AdventureSelectScene(   ));
     	    };
 
             _btnGirlArrow.TouchEventReceived += (object sender, TouchEventArgs e) => 
             {
+                if (Global.PreviousTouches.Count > 0) return;
                 Global.MalePlayer = false;
                 Director.Instance.ReplaceScene(new AdventureSelectScene(   ));
     	    };
 
             _buttonMale.TouchEventReceived += (object sender, TouchEventArgs e) => 
             {
+                if (Global.PreviousTouches.Count > 0) return;
                 Global.MalePlayer = true;
                 Director.Instance.ReplaceScene(new AdventureSelectScene(   ));
     	    };
 
             _buttonFemale.TouchEventReceived += (object sender, TouchEventArgs e) => 
             {
+                if (Global.PreviousTouches.Count > 0) return;
                 Global.MalePlayer = false;
                 Director.Instance.ReplaceScene(new AdventureSelectScene(   ));
     	    };
@@ -60,6 +65,7 @@ namespace CCUI
     		{
     		    // Pushed on top of this scene instead of replacing it, so the title screen stays
     		    // underneath.
+    		    if (Global.PreviousTouches.Count > 0) return;
     		    UISystem.PushScene(new SettingsUIS(false));
     		};
         }

@@ -19,6 +19,8 @@ namespace CCUI {
     public CreditsUIS() : base() {
       InitializeWidget();
       _buttonBack.TouchEventReceived += (sender, e) => {
+        // The event comes on each frame of a touch; only its first pops the scene.
+        if (CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
         UISystem.PopScene();
       };
     }

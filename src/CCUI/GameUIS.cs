@@ -1994,12 +1994,15 @@ namespace CCUI
 			_btnDrop.TouchEventReceived += (object sender, TouchEventArgs e) =>
 			{
 				// TouchEventReceived fires even on disabled buttons, so each handler checks
-				// Enabled itself. The drop button starts disabled in the constructor.
+				// Enabled itself. The drop button starts disabled in the constructor. It also
+				// fires on each frame of a touch, so each handler acts on the first one only.
 				if(!_btnDrop.Enabled) return;
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				gameScene.HeroDropObject = true;
 			};
 			_btnSettings.TouchEventReceived += delegate
 			{
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				// The current state is saved so the settings scene can restore it when it closes.
 				gameScene.PreviousLevelState = gameScene.CurrentLevelState;
 				gameScene.CurrentLevelState = CreaturesAndCastles.InGameScene.LevelState.Settings;
@@ -2008,6 +2011,7 @@ namespace CCUI
 			
 			_btnNextLevel.TouchEventReceived += (object sender, TouchEventArgs e) =>
 			{
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				if (!_btnNextLevel.Enabled)
 					return;
 				
@@ -2029,14 +2033,17 @@ namespace CCUI
 
 			};
 			_btnMenu.TouchEventReceived += (object sender, TouchEventArgs e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				Sce.PlayStation.HighLevel.GameEngine2D.Director.Instance.ReplaceScene(new CreaturesAndCastles.SaveSelectScene());
 			};
 			
 			_btnRestart.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				this.DisplayConfirmation(true);
 			};
 			
 			_btnYes.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				// Yes and No are disabled while the confirmation panel is hidden, so a touch on
 				// the hidden Yes button does not restart the level.
 				if(_btnYes.Enabled)
@@ -2046,6 +2053,7 @@ namespace CCUI
 			};
 			
 			_btnNo.TouchEventReceived += (sender, e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				this.DisplayConfirmation(false);
 			};
 			
@@ -2276,9 +2284,8 @@ namespace CCUI
 			// FilePath avoids reassigning the image every frame when nothing changed.
 			if(heartCount < 5 && _imgHeart5.Image.FilePath != _emptyHeartImage.FilePath)
 			{
-				// Hearts 3 to 5 get a new ImageAsset built from the path, while hearts 1 and 2
-				// reuse the shared _emptyHeartImage instance.
-				_imgHeart5.Image = new ImageAsset(_emptyHeartImage.FilePath);
+				// Every heart shares the one _emptyHeartImage instance.
+				_imgHeart5.Image = _emptyHeartImage;
 			}
 			else if(heartCount > 4 && _imgHeart5.Image.FilePath != _fullHeartImage.FilePath)
 			{
@@ -2287,7 +2294,7 @@ namespace CCUI
 			
 			if(heartCount < 4 && _imgHeart4.Image.FilePath != _emptyHeartImage.FilePath)
 			{
-				_imgHeart4.Image = new ImageAsset(_emptyHeartImage.FilePath);
+				_imgHeart4.Image = _emptyHeartImage;
 			}
 			else if(heartCount > 3 && _imgHeart4.Image.FilePath != _fullHeartImage.FilePath)
 			{
@@ -2296,7 +2303,7 @@ namespace CCUI
 			
 			if(heartCount < 3 && _imgHeart3.Image.FilePath != _emptyHeartImage.FilePath)
 			{
-				_imgHeart3.Image = new ImageAsset(_emptyHeartImage.FilePath);
+				_imgHeart3.Image = _emptyHeartImage;
 			}
 			else if(heartCount > 2 && _imgHeart3.Image.FilePath != _fullHeartImage.FilePath)
 			{

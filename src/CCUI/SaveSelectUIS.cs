@@ -151,12 +151,20 @@ namespace CCUI
             }
 
             // Settings is pushed on top of this screen, so it stays in place underneath. The
-            // confirmation panel does not block this button.
-            _buttonSettings.TouchEventReceived += (sender, e) => UISystem.PushScene(new SettingsUIS(false));
+            // confirmation panel does not block this button. Each button acts on the first frame
+            // of a touch only, as the event comes on each frame that the touch lasts.
+            _buttonSettings.TouchEventReceived += (sender, e) =>
+            {
+                if (Global.PreviousTouches.Count > 0)
+                    return;
+                UISystem.PushScene(new SettingsUIS(false));
+            };
             // Going back replaces the GameEngine2D scene instead of pushing a UI scene. Touches
             // are ignored while the new-game prompt is open.
             _buttonBack.TouchEventReceived += (sender, e) =>
             {
+                if (Global.PreviousTouches.Count > 0)
+                    return;
                 if(_pnlConfirmation.Visible)
                     return;
 
@@ -168,6 +176,8 @@ namespace CCUI
             // is left to whatever watches LoadingImage.
             _btnContinue.TouchEventReceived += (sender, e) =>
                 {
+                    if (Global.PreviousTouches.Count > 0)
+                        return;
                     if (_pnlConfirmation.Visible)
                         return;
 
@@ -181,6 +191,8 @@ namespace CCUI
             // repeated taps are ignored while that panel is visible.
             _btnNew.TouchEventReceived += (sender, e) =>
                 {
+                    if (Global.PreviousTouches.Count > 0)
+                        return;
                     if (_pnlConfirmation.Visible)
                         return;
 
@@ -191,6 +203,8 @@ namespace CCUI
             // as it was.
             _btnNo.TouchEventReceived += (sender, e) =>
             {
+                if (Global.PreviousTouches.Count > 0)
+                    return;
                 HideConfirmationPanel();
             };
 
@@ -198,6 +212,8 @@ namespace CCUI
             // set's save is reset and loading starts from level 1.
             _btnYes.TouchEventReceived += (sender, e) =>
                 {
+                    if (Global.PreviousTouches.Count > 0)
+                        return;
                     HideConfirmationPanel();
                     Global.LevelIndex = 1;
                     CreaturesAndCastlesGameSettings.RestartGame(Global.Medieval ? 0 : 1);
@@ -208,6 +224,8 @@ namespace CCUI
             // reset prompt covers the screen.
             _btnHighScores.TouchEventReceived += (sender, e) =>
             {
+                if (Global.PreviousTouches.Count > 0)
+                    return;
                 if (_pnlConfirmation.Visible)
                     return;
 

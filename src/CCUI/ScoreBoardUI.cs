@@ -47,14 +47,23 @@ namespace CCUI
                     // The token is read when the request is built on the worker thread, so it
                     // follows whichever game mode is active at that moment, not when SetScore was
                     // called.
-                    using (NetworkRequest request = JsonHelper.CreateRequest(new NetworkSetRequestData()
-                                                 {
-                            scoreboardToken = ScoreBoardUI.GetCorrectScoreBoardToken(),
-                            score = scoreObject.ToString()}))
-                    using (NetworkResponse response = request.GetResponse())
-                    using (NetworkStreamReader reader = response.GetStreamReader()) 
+                    try
                     {
-                        Console.WriteLine(reader.ReadToEnd());
+                        using (NetworkRequest request = JsonHelper.CreateRequest(new NetworkSetRequestData()
+                                                     {
+                                scoreboardToken = ScoreBoardUI.GetCorrectScoreBoardToken(),
+                                score = scoreObject.ToString()}))
+                        using (NetworkResponse response = request.GetResponse())
+                        using (NetworkStreamReader reader = response.GetStreamReader()) 
+                        {
+                            Console.WriteLine(reader.ReadToEnd());
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // A failed request drops the score, as one that finds no connection is
+                        // dropped; thrown on this pool thread it would end the program.
+                        Console.WriteLine(e.Message);
                     }
                 } 
             }
@@ -367,9 +376,11 @@ public  ScoreBoardUI()
             this.Label_3.Font = _font;
             this.typePopup.Font = _font;
             
-            // Any touch event on the back button pops the scene, not only a release.
+            // Only the first frame of a touch on the back button pops the scene.
             this._btnBack.TouchEventReceived += delegate(object sender, TouchEventArgs e)
             {
+                if (CreaturesAndCastles.Global.PreviousTouches.Count > 0)
+                    return;
                 UISystem.PopScene();
             };
             
@@ -521,14 +532,20 @@ public  ScoreBoardUI()
             NetworkRequest request = rs.AsyncState as NetworkRequest;
             NetworkResponse response = request.EndGetResponse(rs);
             NetworkStreamReader reader = response.GetStreamReader();
-            string data =  reader.ReadToEnd();
-            // Replaces the shared static data, which every open instance and later screen reuse
-            // until the next fetch.
-            scoreboardData = JsonHelper.Parse(data);
-            reader.Close();
-            reader.Dispose();
-            response.Dispose();
-            request.Dispose();
+            try
+            {
+                string data =  reader.ReadToEnd();
+                // Replaces the shared static data, which every open instance and later screen reuse
+                // until the next fetch.
+                scoreboardData = JsonHelper.Parse(data);
+            }
+            finally
+            {
+                reader.Close();
+                reader.Dispose();
+                response.Dispose();
+                request.Dispose();
+            }
             
             // now get friends scoreboard
             request = JsonHelper.CreateRequest(new NetworkGetRequestData()
@@ -563,12 +580,18 @@ public  ScoreBoardUI()
             NetworkRequest request = rs.AsyncState as NetworkRequest;
             NetworkResponse response = request.EndGetResponse(rs);
             NetworkStreamReader reader = response.GetStreamReader();
-            string data =  reader.ReadToEnd();
-            friendScoreboardData = JsonHelper.Parse(data);
-            reader.Close();
-            reader.Dispose();
-            response.Dispose();
-            request.Dispose();
+            try
+            {
+                string data =  reader.ReadToEnd();
+                friendScoreboardData = JsonHelper.Parse(data);
+            }
+            finally
+            {
+                reader.Close();
+                reader.Dispose();
+                response.Dispose();
+                request.Dispose();
+            }
             
             listPanel.UpdateItems();
             this.connectionText.Text = "Server status: connected.";

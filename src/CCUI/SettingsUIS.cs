@@ -797,8 +797,10 @@ namespace CCUI
 			}
 			
 			// Closing removes this UI scene first, so the game scene underneath is the one checked
-			// and resumed.
+			// and resumed. Like every button here it acts on the first frame of a touch only, as
+			// the event comes on each frame that the touch lasts.
 			_buttonDone.TouchEventReceived += (object sender, TouchEventArgs e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				UISystem.PopScene();
 				
 				// This is an exact type match, so a subclass of InGameScene would not be resumed
@@ -816,16 +818,19 @@ namespace CCUI
 			};
 			
 			_buttonReplay.TouchEventReceived += (object sender, TouchEventArgs e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.InGameScene());
 			};
 			
 			_buttonCredits.TouchEventReceived += (object sender, TouchEventArgs e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				UISystem.PushScene(new CreditsUIS());
 			};
 			
 			// The settings scene is popped before the save select scene replaces the game, so the
 			// settings do not stay on top of it.
 			_buttonLevelSelect.TouchEventReceived += (object sender, TouchEventArgs e) => {
+				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				UISystem.PopScene();
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.SaveSelectScene());
 			};

@@ -88,8 +88,9 @@ namespace CreaturesAndCastles.Tests
 		public void SaveScreenOpensTheScoreBoardAndGoesBack()
 		{
 			Game.StartWithoutSave();
+			// Back is held for three frames: one tap pops one scene.
 			List<string> screens = Game.Screens(Game.Run(Game.ToMedievalSave + "touch 838 517\nwait 2\nscreen\n"
-				+ "touch 44 517\nwait 2\nscreen\ntouch 40 515\nwait 2\nscreen\n"));
+				+ "touch 44 517 3\nwait 2\nscreen\ntouch 40 515\nwait 2\nscreen\n"));
 			Assert.Contains("ui: SaveSelectUIS, ScoreBoardUI", screens[0]);
 			Assert.Contains("text=\"Medieval Scores\"", screens[0]);
 			Assert.Contains("text=\"Server status: connected.\"", screens[0]);
@@ -105,7 +106,8 @@ namespace CreaturesAndCastles.Tests
 			for (int i = 0; i < 5; i++) script += musicDown;
 			script += "screen\nmusicend\nwait 2\n" + musicUp + soundDown + "screen\n";
 			for (int i = 0; i < 9; i++) script += musicUp;
-			script += "screen\nmusicend\nwait 2\ntouch 882 526\nwait 2\nscreen\ntouch 475 507\nwait 2\ntouch 488 478\nwait 2\nscreen\n";
+			// The credits' Back, held for three frames, lies over Done: the settings stay.
+			script += "screen\nmusicend\nwait 2\ntouch 882 526\nwait 2\nscreen\ntouch 475 490 3\nwait 2\nscreen\ntouch 488 478\nwait 2\nscreen\n";
 			string output = Game.Run(script);
 			List<string> screens = Game.Screens(output);
 
@@ -120,7 +122,8 @@ namespace CreaturesAndCastles.Tests
 			Assert.Contains("_buttonMusicUp at=(654,87) size=(65,65) image=/Application/assets/right.png enabled=False", screens[3]);
 			Assert.Contains("name=_imageM10 ", screens[3]);
 			Assert.Contains("ui: CharacterSelectUIS, SettingsUIS, CreditsUIS", screens[4]);
-			Assert.Contains("ui: CharacterSelectUIS\n", screens[5]);
+			Assert.Contains("ui: CharacterSelectUIS, SettingsUIS\n", screens[5]);
+			Assert.Contains("ui: CharacterSelectUIS\n", screens[6]);
 			// The main theme starts again after each end, at the volume of the moment.
 			string[] music = System.Array.FindAll(output.Split('\n'), l => l.StartsWith("music:"));
 			Assert.Equal(new[] { "music: /Application/Content/Audio/Music/maintheme.mp3 volume=0.5",
