@@ -360,7 +360,7 @@ namespace CreaturesAndCastles
 			var speed = _actorPathInfo.ActorDefinition.GetTagValue("speed");
 			_maxSpeed = speed != null? ConversionHelper.ToSingleSafe(speed) : _maxSpeed;
 			var touch = _actorPathInfo.ActorDefinition.GetTagValue("touchRadius");
-			_touchRadius = touch != null? ConversionHelper.ToSingleSafe(touch) : (float)System.Math.Sqrt(System.Math.Pow(actorInfo.ActorDefinition.Height, 2) * System.Math.Pow(actorInfo.ActorDefinition.Width, 2));
+			_touchRadius = touch != null? ConversionHelper.ToSingleSafe(touch) : (float)System.Math.Sqrt(System.Math.Pow(actorInfo.ActorDefinition.Height, 2) + System.Math.Pow(actorInfo.ActorDefinition.Width, 2));
 			_layer = _actorPathInfo.ActorDefinition.GetTagValue("layer", "actor");
 			
 			_collisionRadius = ConversionHelper.ToSingleSafe(_actorPathInfo.ActorDefinition.GetTagValue("collisionRadius", "0"));

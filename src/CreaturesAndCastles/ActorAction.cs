@@ -121,12 +121,10 @@ namespace CreaturesAndCastles
 
 		private bool DegenerateDirectionCompare(DirectionOfTravel Other)
 		{
-			// Matches when this direction is NONE, when this is UP and the other is NONE, or when
-			// the other is UP. For example, LEFT against UP matches, but LEFT against NONE does
-			// not.
-			if(Direction == DirectionOfTravel.NONE || 
-				(Direction == DirectionOfTravel.UP && Other == DirectionOfTravel.NONE) || 
-				(Other == DirectionOfTravel.UP))
+			// UP and NONE match each other, in either order; any other direction matches only
+			// itself. For example, LEFT against UP does not match.
+			if((Direction == DirectionOfTravel.NONE || Direction == DirectionOfTravel.UP) && 
+				(Other == DirectionOfTravel.NONE || Other == DirectionOfTravel.UP))
 			{
 				return true;
 			}

@@ -53,19 +53,20 @@ namespace CreaturesAndCastles
 		{
 			BuildActorToActorsList (interestedActor, actors);
 			// The reverse lookup gives the classes that care about this actor's class. The new
-			// actor is appended to the lists of already-registered actors of those classes, so
-			// existing watchers see it without being rebuilt.
+			// actor is appended once to the lists of the other already-registered actors of those
+			// classes, so existing watchers see it without being rebuilt.
 			ActorActionInterestRegister actionInterestRegister = _interestRegister.GetReverseLookupActionInterestRegisterForClass(interestedActor.ActorPathInfo.ActorClass);
 			if (actionInterestRegister == null)
 				return;
 			foreach (string actorClass in actionInterestRegister.GetInterestsForAction(ActionType.Collision))
 			{
 				var actorsOfInterest = from x in _collisionMap
-									   where x.Key.ActorPathInfo.ActorClass==actorClass
+									   where x.Key.ActorPathInfo.ActorClass==actorClass && (object)x.Key!=(object)interestedActor
 									   select x.Value;
 				foreach(List<Actor> actorList in actorsOfInterest)
 				{
-					actorList.Add(interestedActor);
+					if (!actorList.Contains(interestedActor))
+						actorList.Add(interestedActor);
 				}
 			}
 		}

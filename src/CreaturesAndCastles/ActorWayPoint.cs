@@ -162,9 +162,8 @@ namespace CreaturesAndCastles
 					
 				Tags.TryGetValue ("burrowTime", out temp);
 				if (temp != null) {
-					// Convert.ToSingle parses using the current culture, unlike the ToSingleSafe
-					// helper used elsewhere, so "0.5" may fail or misparse on some locales.
-					_burrowTime = Convert.ToSingle (temp);
+					// Read like every other number in the level data, whatever the device's culture.
+					_burrowTime = ConversionHelper.ToSingleSafe (temp);
 				}
 			}
 		}

@@ -122,9 +122,8 @@ namespace CreaturesAndCastles
 		
 		public static bool GetCollisionMapValueFor(bool[,] CollisionMap, float X, float Y)
 		{
-			// The cast truncates toward zero, so -0.5 becomes 0 and reads a real cell instead of
-			// blocked; only -1.0 and below count as off the map.
-			return GetCollisionMapValueFor(CollisionMap, (int)X, (int)Y);
+			// Rounded down, so -0.5 is off the map and comes back blocked.
+			return GetCollisionMapValueFor(CollisionMap, (int)System.Math.Floor(X), (int)System.Math.Floor(Y));
 		}
 		
 	}

@@ -70,8 +70,9 @@ namespace CreaturesAndCastles
         public static float  ToSingleSafe( this object SingleValue )
         {
             // Parses through a string so any object convertible to text works; unparsable text
-            // throws despite the name.
-            return Single.Parse( System.Convert.ToString( SingleValue ) );
+            // throws despite the name. Level data writes a dot, so the invariant culture reads
+            // it on any device.
+            return Single.Parse( System.Convert.ToString( SingleValue, System.Globalization.CultureInfo.InvariantCulture ), System.Globalization.CultureInfo.InvariantCulture );
         }
 
         public static Vector4 ToVector4( this ImageColor color )

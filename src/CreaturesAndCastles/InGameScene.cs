@@ -896,6 +896,8 @@ namespace CreaturesAndCastles
 		
 			Texture2D tmptexture = new Texture2D(textureSize, textureSize, false, PixelFormat.Rgba);
 			tmptexture.SetPixels(0, image.ToBuffer());
+			sampleFont.Dispose();
+			image.Dispose();
 			
 			TextureInfo textureInfo = new TextureInfo(tmptexture);
 
@@ -926,6 +928,8 @@ namespace CreaturesAndCastles
 				   _levelState == LevelState.Won)
 				{
 					RemoveChild(sprite, true);
+					tmptexture.Dispose();
+					textureInfo.Dispose();
 					_activeGoldText.Remove(sprite);
 					// When the state turns Failed, FailedDeferUntilAnimationEnds or Won, the
 					// text's value is credited at once instead of at the end of its flight. A
@@ -936,6 +940,7 @@ namespace CreaturesAndCastles
 					{
 						_treasureCollected = true;
 					}
+					return;
 				}
 			               
 				// In the rising phase alpha grows by 0.02 each tick, about 50 ticks. In the homing
@@ -969,6 +974,8 @@ namespace CreaturesAndCastles
                     
 					if(sprite.Color.A <= 0) {
 						RemoveChild(sprite, true);
+						tmptexture.Dispose();
+						textureInfo.Dispose();
 						_activeGoldText.Remove(sprite);
 						// The gold is credited only when the text has fully faded, so
 						// LevelGoldCount trails the actual pickup by the length of the animation.

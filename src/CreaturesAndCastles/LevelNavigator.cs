@@ -507,11 +507,9 @@ namespace CreaturesAndCastles
 			// discriminant is positive - there is an intersection between the two framentst of the planes for the circle and line -
 			// but what if it's outside the range between the points on the line.
 			
-			float dotProduct = x1*x2+y1*y2;
-			
-			// A negative dot product means the endpoints lie on opposite sides of the centre, so
-			// the segment passes by it.
-			if (dotProduct < 0.0f) return true;
+			// The point of the line nearest the centre lies inside the segment when the start is
+			// behind it and the end beyond it, measured along the segment.
+			if (x1*dx+y1*dy < 0.0f && x2*dx+y2*dy > 0.0f) return true;
 			
 			if (x1*x1+y1*y1 < r*r) return true;
 			
@@ -519,7 +517,7 @@ namespace CreaturesAndCastles
 
 			return false;
 			
-			// If the dot product is positive, then it means that both vectors are on the same side of the line - so only need to check if the start or end points are within the circle radius
+			// Otherwise the nearest point of the segment is an endpoint, so it touches the circle only if an endpoint lies inside it
 		}
 		
 		/// <summary>
@@ -673,8 +671,8 @@ namespace CreaturesAndCastles
 			yarray[p] = y1*_tileSizeInPixels+(_tileSizeInPixels/2);
 			p++;
 			
-			int offX = ix1&_tileSizeInPixels;
-			int offY = iy1&_tileSizeInPixels;
+			int offX = ix1&(_tileSizeInPixels-1);
+			int offY = iy1&(_tileSizeInPixels-1);
 			
 			while (x1 != x2 || y1 != y2)
 			{
@@ -831,7 +829,7 @@ namespace CreaturesAndCastles
 				// Drops waypoints: when the line from the last kept point to the current one
 				// collides, the previous point is kept and becomes the new anchor. The first and
 				// last points are always kept.
-				for (int i=1;i<arr.Length-1;i++)
+				for (int i=1;i<arr.Length;i++)
 				{
 					Vector2 curvec = arr[i];
 					if (CheckLineForCollision(ref oldvec, ref curvec))

@@ -24,7 +24,7 @@ namespace CreaturesAndCastles
 				LinkId = linkId;
 			}
 			// An openTime of zero keeps the gate open until it is toggled again.
-			_openTime = Convert.ToSingle(actorInfo.GetTagValue("openTime", "0"));
+			_openTime = ConversionHelper.ToSingleSafe(actorInfo.GetTagValue("openTime", "0"));
 		}
 
 		private bool _isDecoration = false;
@@ -45,9 +45,10 @@ namespace CreaturesAndCastles
 				if(CanClose())
 					LastAction.Animation = ActorAction.AnimationType.Closing;
 			}
-			// Marks the cell blocked even when the gate was opened; it is freed only once the
-			// Opening animation reaches its last frame.
-			Hero.SetCollisionMapEntry(X, Y, true);
+			// Marks the cell blocked unless the gate stays opened because the hero stands in it;
+			// an opening gate frees it only once the Opening animation reaches its last frame.
+			if(LastAction.Animation != ActorAction.AnimationType.Opened)
+				Hero.SetCollisionMapEntry(X, Y, true);
 		}
 
 		protected override void UpdateAnimation (float gameTime)

@@ -64,6 +64,7 @@ namespace CreaturesAndCastles
                     _alpha = 0.0f;
                     _isDead = true;
                 }
+                ActorSprite.Color = new Vector4(ActorSprite.Color.R, ActorSprite.Color.G, ActorSprite.Color.B, _alpha);
             }
 
             if (CurrentFrameIsLastFrame)

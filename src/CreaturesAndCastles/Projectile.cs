@@ -61,7 +61,7 @@ namespace CreaturesAndCastles
                                                 YCenter - CollisionRadius : YCenter + CollisionRadius;
             
             // Starting from level bounds, if clips level bounds, then has collided
-            if (checkX < 0 || checkX > Level.OwningLevelSet.LevelWidth || checkY < 0 || checkY > Level.OwningLevelSet.LevelHeight)
+            if (checkX < 0 || checkX >= Level.OwningLevelSet.LevelWidth || checkY < 0 || checkY >= Level.OwningLevelSet.LevelHeight)
             {
                 _hasCollided = true;
             }

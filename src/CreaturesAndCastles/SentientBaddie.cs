@@ -105,17 +105,18 @@ namespace CreaturesAndCastles
         {
             if (!_isDazzled && Other.ActorPathInfo.ActorClass == "potioncloud")
             {
-                // The handler is added only on first contact, so repeated touches with the cloud
-                // do not stack handlers. The dazzle ends only when that cloud dies.
+                // The action and place from before the dazzle are kept from its first contact
+                // only. The handler goes on the cloud that starts each dazzle (while dazzled no
+                // touch gets here), and the dazzle ends when that cloud dies.
                 if (_preDazzledAction == null)
                 {
                     _preDazzledAction = new ActorAction(LastAction);
                     _dazzledPosition = CurrentPosition;
-                    Other.IsDeadEvent += (actor) =>
-                    {
-                        _isDazzled = false;
-                    };
                 }
+                Other.IsDeadEvent += (actor) =>
+                {
+                    _isDazzled = false;
+                };
                 _isDazzled = true;
             }
 

@@ -82,7 +82,8 @@ namespace CreaturesAndCastles
 					_alpha = 0;
 				}
 			} else {
-				if(wp.BurrowToNext && !_isBurrowing) {
+				// A shade that surfaced on the waypoint only waits there to move on.
+				if(wp.BurrowToNext && !_isBurrowing && (CurrentPosition.X != wp.X || CurrentPosition.Y != wp.Y)) {
 					_isBurrowing = true;
 					_burrowTimer = wp.BurrowTime;
 					_burrowPosition = CurrentPosition;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Xunit;
@@ -61,6 +62,37 @@ namespace CreaturesAndCastles.Tests
 				WriteLevelSet(Tile("a", "probability=\"2\"") + Tile("a", "probability=\"*\""), map))).Message);
 			Assert.Contains("differing types", Assert.Throws<ApplicationException>(() => LevelSetLoader.LoadXmlLevelSet(
 				WriteLevelSet(Tile("a", "type=\"wall\"") + Tile("a", "type=\"floor\""), map))).Message);
+		}
+
+		[Fact]
+		public void LevelNumbersReadTheSameWhereTheDeviceWritesACommaForTheDecimalPoint()
+		{
+			CultureInfo device = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				string map = string.Concat(System.Linq.Enumerable.Repeat(Row, 10));
+				LevelSet set = LevelSetLoader.LoadXmlLevelSet(WriteLevelSet(Tile("w", "probability=\"0.2\"") + Tile("w", ""), map));
+				Assert.Equal(new float?[] { 0.2f, 0.8f }, set.SymbolToTileInfoMap["w"].ConvertAll(t => t.Probability).ToArray());
+				Dictionary<string, string> burrow = new Dictionary<string, string> { { "burrowToNext", "true" }, { "burrowTime", "0.5" } };
+				Assert.Equal(0.5f, ActorWayPoint.MakeActorWayPoint(11, 6, 30, ActorAction.DirectionOfTravel.NONE, burrow).BurrowTime);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = device;
+			}
+		}
+
+		[Fact]
+		public void AnActionMatchesOnlyItsOwnDirectionWhereUpAndNoneStandForEachOther()
+		{
+			ActorAction up = new ActorAction(ActorAction.AnimationType.Move, ActorAction.DirectionOfTravel.UP);
+			ActorAction none = new ActorAction(ActorAction.AnimationType.Move, ActorAction.DirectionOfTravel.NONE);
+			ActorAction left = new ActorAction(ActorAction.AnimationType.Move, ActorAction.DirectionOfTravel.LEFT);
+			Assert.True(up.Equals(none) && none.Equals(up));
+			Assert.Equal(up.GetHashCode(), none.GetHashCode());
+			Assert.False(left.Equals(up) || up.Equals(left));
+			Assert.False(none.Equals(left) || left.Equals(none));
 		}
 
 		[Fact]
