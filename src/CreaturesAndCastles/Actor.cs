@@ -1141,9 +1141,9 @@ namespace CreaturesAndCastles
 			{
 				// Ok passes, we have a sound!
 				// Compute Velocity Vector.
-				Vector2 VelocityVector = new Vector2(_currentPosition.X - Hero.X, _currentPosition.Y - Hero.Y);
-				VelocityVector = VelocityVector / _level.OwningLevelSet.LevelWidth;
-				AppMain.PlayStereoSound(frame.Sound, VelocityVector);
+				Vector2 relativePosition = new Vector2(_currentPosition.X - Hero.X, _currentPosition.Y - Hero.Y);
+				relativePosition = relativePosition / _level.OwningLevelSet.LevelWidth;
+				AppMain.PlayStereoSound(frame.Sound, relativePosition);
 			}
 			
 			if(ShadowFrame != null)

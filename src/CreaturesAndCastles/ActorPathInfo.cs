@@ -143,17 +143,17 @@ namespace CreaturesAndCastles
 		/// </returns>
 		public override string ToString ()
 		{
-			StringBuilder WayPoints = new StringBuilder ();
+			StringBuilder wayPointsText = new StringBuilder ();
 			
 			foreach(ActorWayPoint Waypoint in this.WayPoints)
 			{
-				WayPoints.AppendFormat("{0}, ", Waypoint);
+				wayPointsText.AppendFormat("{0}, ", Waypoint);
 			}
 			
 			// remove trailing comma and space:
-			if (WayPoints.Length > 2) WayPoints.Length = WayPoints.Length - 2;
+			if (wayPointsText.Length > 2) wayPointsText.Length = wayPointsText.Length - 2;
 			
-			return string.Format ("[ActorPathInfo: ActorType={0}, WayPoints={1}]", this.ActorType, WayPoints);
+			return string.Format ("[ActorPathInfo: ActorType={0}, WayPoints={1}]", this.ActorType, wayPointsText);
 		}
     }
 }

@@ -21,7 +21,7 @@ namespace CreaturesAndCastles
 			
 			Sce.PlayStation.HighLevel.UI.UISystem.SetScene(new CCUI.AdventureUIS(), new Sce.PlayStation.HighLevel.UI.CrossFadeTransition ());
 
-			int newSongIndex = (int)AppMain.AssetList.Music.Index.Uestion;
+			int newSongIndex = (int)AppMain.AssetList.Music.Index.MainTheme;
 			// Same check as the other screens: the song restarts only when the index differs.
 			if (AppMain.CurrentSong != newSongIndex)
 			{

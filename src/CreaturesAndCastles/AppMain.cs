@@ -29,7 +29,7 @@ namespace CreaturesAndCastles
 		{
 			public static class Music
 			{
-				public enum Index { Uestion = 0 }
+				public enum Index { MainTheme = 0 }
 			}
 		}
 		/// <summary>

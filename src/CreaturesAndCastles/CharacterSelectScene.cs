@@ -28,7 +28,7 @@ namespace CreaturesAndCastles
 			// construction sees the old values.
 			CreaturesAndCastlesGameSettings.LoadSave ();
 			
-			int newSongIndex = (int)AppMain.AssetList.Music.Index.Uestion;
+			int newSongIndex = (int)AppMain.AssetList.Music.Index.MainTheme;
 			
 			// Only a different song raises SongChanged, so coming back from another screen with
 			// the same music does not restart it.

@@ -11,10 +11,10 @@ namespace CreaturesAndCastles
             this.ScheduleUpdate(1);
 
             _UI = new CCUI.EndGameUIS();
-			int score = 0;
-			if (AppMain.CurrentSong != score)
+			int newSongIndex = (int)AppMain.AssetList.Music.Index.MainTheme;
+			if (AppMain.CurrentSong != newSongIndex)
 			{
-				AppMain.CurrentSong = score;
+				AppMain.CurrentSong = newSongIndex;
 				AppMain.SongChanged = true;
 			}
             Sce.PlayStation.HighLevel.UI.UISystem.SetScene(_UI, new Sce.PlayStation.HighLevel.UI.CrossFadeTransition());

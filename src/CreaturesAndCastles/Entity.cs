@@ -56,20 +56,20 @@ namespace CreaturesAndCastles
 				BreakOut = true;
 			if(CurrentVelocity.Y < 0 && vec.Y < 0)
 				BreakOut = true;
-			// Standing exactly on the waypoint forces an advance, which also keeps b from being
-			// zero below.
+			// Standing exactly on the waypoint forces an advance, which also keeps distance from
+			// being zero below.
 			if(vec.X == 0 && vec.Y == 0)
 				BreakOut = false;
 
 			if(BreakOut)
 			{
 				var v1 = CurrentVelocity;
-				var a = VectorHelper.DistanceBetweenPointAndVector(0, 0, ref v1);
-				var b = VectorHelper.DistanceBetweenPointAndVector(0, 0, ref vec);
-				// This keeps the current speed while re-aiming. For example, a=2 and b=5 turn vec
-				// (3,4) into (1.2,1.6).
-				vec.X *= (a / b);
-				vec.Y *= (a / b);
+				var speed = VectorHelper.DistanceBetweenPointAndVector(0, 0, ref v1);
+				var distance = VectorHelper.DistanceBetweenPointAndVector(0, 0, ref vec);
+				// This keeps the current speed while re-aiming. For example, speed 2 and distance 5
+				// turn vec (3,4) into (1.2,1.6).
+				vec.X *= (speed / distance);
+				vec.Y *= (speed / distance);
 				CurrentVelocity = vec;
 			}
 			else

@@ -61,9 +61,9 @@ namespace CreaturesAndCastles
 	                    OnFootSwitchTrigger(linkId);
 	                }
                     // Stereo pan is the switch's offset from the hero, scaled by level width.
-                    Vector2 relativeTouchPos = new Vector2(X - Actor.Hero.X, Y - Actor.Hero.Y);
-                    relativeTouchPos /= Level.OwningLevelSet.LevelWidth;
-                    AppMain.PlayStereoSound ("footswitch", relativeTouchPos, false, true);
+                    Vector2 relativePosition = new Vector2(X - Actor.Hero.X, Y - Actor.Hero.Y);
+                    relativePosition /= Level.OwningLevelSet.LevelWidth;
+                    AppMain.PlayStereoSound ("footswitch", relativePosition, false, true);
                 }
                 _lastCollision = collisionCheckSequence;
 				_isClosed = true;

@@ -449,11 +449,11 @@ namespace CreaturesAndCastles
         private void ClearPathUpToCurrentIndex()
         {
             List<ActorWayPoint> future = new List<ActorWayPoint>();
-            // Waypoints after the current index are kept. GetRange takes a count, which is Count
-            // minus from and is 0 when the current waypoint is the last one.
+            // Waypoints after the current index are kept; count is 0 when the current waypoint is
+            // the last one.
             int from = CurrentWaypointIndex + 1;
-            int to = this.ActorPathInfo.WayPoints.Count - from;
-            future.AddRange(this.ActorPathInfo.WayPoints.GetRange(from, to));
+            int count = this.ActorPathInfo.WayPoints.Count - from;
+            future.AddRange(this.ActorPathInfo.WayPoints.GetRange(from, count));
             if (future.Count > 0)
             {
                 // The first kept waypoint must not wait, or the hero would pause before going on.
@@ -756,8 +756,8 @@ namespace CreaturesAndCastles
             {
                 future = new List<ActorWayPoint>();
                 int from = CurrentWaypointIndex + 1;
-                int to = this.ActorPathInfo.WayPoints.Count - from;
-                future.AddRange(this.ActorPathInfo.WayPoints.GetRange(from, to));
+                int count = this.ActorPathInfo.WayPoints.Count - from;
+                future.AddRange(this.ActorPathInfo.WayPoints.GetRange(from, count));
                 pathLength = future.Count;
                 _waitingForPlayerAction = true;
             }

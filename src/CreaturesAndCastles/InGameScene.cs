@@ -316,7 +316,7 @@ namespace CreaturesAndCastles
 			_occlusionTileManager.RegisterDisposeOnExitRecursive();
 			_wallTileManager.RegisterDisposeOnExitRecursive();		
 			
-			string tilePath = String.Format("/Application/Content/{0}Levels.xml", rpath);
+			string levelSetPath = String.Format("/Application/Content/{0}Levels.xml", rpath);
 			
 			var levelIndex = Global.LevelIndex;
 		    
@@ -326,14 +326,14 @@ namespace CreaturesAndCastles
 			// cleared it, so the level is always loaded.
 			if(_resourcesLoaded)
 			{
-				_texturesLoaded = (_levels.Filename == tilePath);
-				_resourcesLoaded = ((_levels.Filename == tilePath) 
+				_texturesLoaded = (_levels.Filename == levelSetPath);
+				_resourcesLoaded = ((_levels.Filename == levelSetPath) 
 					&& ((levelIndex == unchecked((int)0xFFFFFFFF)) || (levelIndex == _currentLevel.Id)));
 			}
 			
 			if(!_resourcesLoaded)
 			{
-				LoadLevel(tilePath, levelIndex);
+				LoadLevel(levelSetPath, levelIndex);
 				_actorCollisionManager = new ActorCollisionManager(_levels.ActorActionInterests);
 				_actorCollisionManager.RegisterNonTransientActors(_actors);
 								
@@ -862,8 +862,8 @@ namespace CreaturesAndCastles
             }
             if(currentHeldObject is Potion)
             {
-                Potion tmp = currentHeldObject as Potion;
-                if(tmp.IsSuper)
+                Potion potion = currentHeldObject as Potion;
+                if(potion.IsSuper)
                 {
                     _gameUIS.BtnDrop.CustomImage.BackgroundNormalImage =  new ImageAsset("/Application/assets/superpotionbutton-2x.png");
 					_gameUIS.BtnDrop.CustomImage.BackgroundPressedImage = new ImageAsset("/Application/assets/superpotionbutton-2x.png");
@@ -871,8 +871,8 @@ namespace CreaturesAndCastles
             }
             if(currentHeldObject is Bomb)
             {
-                Bomb tmp = currentHeldObject as Bomb;
-                if(tmp.IsSuper)
+                Bomb bomb = currentHeldObject as Bomb;
+                if(bomb.IsSuper)
                 {
                      _gameUIS.BtnDrop.CustomImage.BackgroundNormalImage       =  new ImageAsset("/Application/assets/superbombbutton-2x.png");
 					 _gameUIS.BtnDrop.CustomImage.BackgroundPressedImage      = new ImageAsset("/Application/assets/superbombbutton-2x.png");
@@ -894,12 +894,12 @@ namespace CreaturesAndCastles
 
 			image.DrawText(text, new ImageColor(195, 253, 184, 255), sampleFont, position);
 		
-			Texture2D tmptexture = new Texture2D(textureSize, textureSize, false, PixelFormat.Rgba);
-			tmptexture.SetPixels(0, image.ToBuffer());
+			Texture2D texture = new Texture2D(textureSize, textureSize, false, PixelFormat.Rgba);
+			texture.SetPixels(0, image.ToBuffer());
 			sampleFont.Dispose();
 			image.Dispose();
 			
-			TextureInfo textureInfo = new TextureInfo(tmptexture);
+			TextureInfo textureInfo = new TextureInfo(texture);
 
 			var sprite = new SpriteTile(textureInfo);
 			sprite.Quad.S = new Vector2(textureSize, textureSize);
@@ -928,7 +928,7 @@ namespace CreaturesAndCastles
 				   _levelState == LevelState.Won)
 				{
 					RemoveChild(sprite, true);
-					tmptexture.Dispose();
+					texture.Dispose();
 					textureInfo.Dispose();
 					_activeGoldText.Remove(sprite);
 					// When the state turns Failed, FailedDeferUntilAnimationEnds or Won, the
@@ -974,7 +974,7 @@ namespace CreaturesAndCastles
                     
 					if(sprite.Color.A <= 0) {
 						RemoveChild(sprite, true);
-						tmptexture.Dispose();
+						texture.Dispose();
 						textureInfo.Dispose();
 						_activeGoldText.Remove(sprite);
 						// The gold is credited only when the text has fully faded, so
@@ -1040,7 +1040,7 @@ namespace CreaturesAndCastles
 					// The exit actor is found among the colliding actors by its portcullis type.
 					// First() throws if a Won result arrives without a portcullis in the
 					// collision.
-					Actor treasure = _actorCollisionManager.CollidingActors.Where(a => a.ActorPathInfo.ActorType == ActorDefinitionInfo.ActorTypeEnum.portcullis).First();
+					Actor exit = _actorCollisionManager.CollidingActors.Where(a => a.ActorPathInfo.ActorType == ActorDefinitionInfo.ActorTypeEnum.portcullis).First();
 					// A Won result is handled in two phases. The first time, the hero's path is
 					// replaced with a single waypoint at the exit. Later Won results switch to
 					// LevelState.Won only once the hero has stopped within 0.05 of that point on
@@ -1050,12 +1050,12 @@ namespace CreaturesAndCastles
 						_levelWonInProgress = true;
 						bool winningCollision = CollisionMapHelper.CheckActorsForCollision(_hero, _treasure);
 						_hero.ResetPath();
-						_hero.ActorPathInfo.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(treasure.X, treasure.YCenter, -1, 
+						_hero.ActorPathInfo.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(exit.X, exit.YCenter, -1, 
 							ActorAction.DirectionOfTravel.NONE));
 					} else {
 						// Only after he has stopped moving
-						if( System.Math.Abs(_hero.X - treasure.X) < (float)0.05f && 
-							System.Math.Abs(_hero.Y - treasure.YCenter) < (float)0.05f &&
+						if( System.Math.Abs(_hero.X - exit.X) < (float)0.05f && 
+							System.Math.Abs(_hero.Y - exit.YCenter) < (float)0.05f &&
 							!_hero.IsMoving)
 						{
 							// And while we're in this state 

@@ -452,9 +452,9 @@ namespace CreaturesAndCastles
 			// Removal is deferred until every cell has been tested. Removing tiles during the scan
 			// would make later cells see null neighbours, and looking up a null symbol would
 			// throw.
-			foreach (Vector2 ttfr in tilesForRemoval)
+			foreach (Vector2 tileForRemoval in tilesForRemoval)
 			{
-				mapTokens[(int)ttfr.X, (int)ttfr.Y] = null;
+				mapTokens[(int)tileForRemoval.X, (int)tileForRemoval.Y] = null;
 			}
 			/*now we need to remodel the surrounding tiles*/
 			for (int y = 0; y < levelSet.LevelHeight; y++)
@@ -715,7 +715,7 @@ namespace CreaturesAndCastles
 			string levelHint = levelNode.GetNodeAttributeValue("hint", "");
 			string levelTint = levelNode.GetNodeAttributeValue("tint", "FFFFFFFF");
 			int optimalFootprintCount = levelNode.GetNodeAttributeValueAsInt("optimalFootprintCount");
-			float optimalTime = levelNode.GetNodeAttributeValueAsFloat("time", 60.0f);
+			float timeLimit = levelNode.GetNodeAttributeValueAsFloat("time", 60.0f);
 
 			/* Tilemap */
 			XmlNodeList levelMapRowNodes = levelNode.SelectNodes("map/row");
@@ -726,7 +726,7 @@ namespace CreaturesAndCastles
 				throw new ApplicationException(String.Format("Incorrect number of rows in level '{0}', id={1}", name, levelId));
 			}
 
-			LevelInfo level = new LevelInfo(levelSet, levelId, name, levelHint, optimalFootprintCount, optimalTime, levelTint.ColorFromHex(), LoadingInfo);
+			LevelInfo level = new LevelInfo(levelSet, levelId, name, levelHint, optimalFootprintCount, timeLimit, levelTint.ColorFromHex(), LoadingInfo);
 
 			XmlNodeList actorNodes = levelNode.SelectNodes("actors/actor");
 			// The progress total is one unit per map cell plus one per actor. For example a 10x8

@@ -21,7 +21,7 @@ namespace CreaturesAndCastles
 			_UI = new CCUI.SaveSelectUIS();
 			UISystem.SetScene(_UI, new CrossFadeTransition());
 			
-			Int32 theSong = 0;
+			Int32 theSong = (int)AppMain.AssetList.Music.Index.MainTheme;
 			// Song 0 belongs to this screen; flag a change only when another song is playing, so
 			// the music does not restart.
 			if(theSong != AppMain.CurrentSong)

@@ -44,7 +44,7 @@ namespace CreaturesAndCastles
 			this.AddChild(_logoSprite);
 			_logoSprite.RegisterDisposeOnExitRecursive();
 			
-			int newSongIndex = (int)AppMain.AssetList.Music.Index.Uestion;
+			int newSongIndex = (int)AppMain.AssetList.Music.Index.MainTheme;
 			if (AppMain.CurrentSong != newSongIndex)
 			{
 				AppMain.CurrentSong = newSongIndex;

@@ -74,11 +74,10 @@ namespace CreaturesAndCastles
 
                         // Ugly - need to use the singleton Director to let this Treasure know how
                         //   to add the (various) resulting texts in the UI Scene
-                        InGameScene uiScene = Director.Instance.CurrentScene as InGameScene;
-                        string ActorInfoPoints = "5000";
+                        InGameScene currentScene = Director.Instance.CurrentScene as InGameScene;
                         // Converts tile coordinates to screen pixels at 64 pixels per tile scaled,
                         // flipping Y because the screen Y origin is at the top.
-                        uiScene.SpawnGoldText(ActorInfoPoints, new Vector2(/*next to it*/Global.XOffset + XCenter * Global.Scale * 64.0f, Global.Height - YCenter * Global.Scale * 64.0f));
+                        currentScene.SpawnGoldText("5000", new Vector2(/*next to it*/Global.XOffset + XCenter * Global.Scale * 64.0f, Global.Height - YCenter * Global.Scale * 64.0f));
                     }
                 }
             } 

@@ -20,10 +20,10 @@ namespace CreaturesAndCastles
 		public XmlNode[] ToArray()
 		{
 			ArrayList items = new ArrayList();
-			IEnumerator items2 = new XmlNodesEnumerator(_iterator);
-			while (items2.MoveNext())
+			IEnumerator enumerator = new XmlNodesEnumerator(_iterator);
+			while (enumerator.MoveNext())
 			{
-				items.Add(items2.Current);
+				items.Add(enumerator.Current);
 			}
 			
 			// Throws if a node in the iterator isn't backed by an XmlNode, since Current rejects

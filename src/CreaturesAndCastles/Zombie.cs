@@ -113,9 +113,9 @@ namespace CreaturesAndCastles
 			this._isSeen = isInLineAndInRange;
 			// The growl plays once per sighting, not on every check while seen.
 			if(_isSeen && !_soundPlayed) {
-                Vector2 relativeTouchPos = new Vector2(X - Actor.Hero.X, Y - Actor.Hero.Y);
-                relativeTouchPos /= Level.OwningLevelSet.LevelWidth;
-                AppMain.PlayStereoSound ("zombie", relativeTouchPos, false, true);
+                Vector2 relativePosition = new Vector2(X - Actor.Hero.X, Y - Actor.Hero.Y);
+                relativePosition /= Level.OwningLevelSet.LevelWidth;
+                AppMain.PlayStereoSound ("zombie", relativePosition, false, true);
 				_soundPlayed = true;
 			}
 			return isInLineAndInRange;
