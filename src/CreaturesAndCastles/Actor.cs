@@ -483,8 +483,6 @@ namespace CreaturesAndCastles
 			// Abs keeps the size positive when coordinates run backwards.
 			var frameSize = new Vector2(System.Math.Abs(u2 - u1) * info.TextureSizef.X, System.Math.Abs(v2 - v1) * info.TextureSizef.Y);
 			
-			var SpriteScaleVector = new Vector2(1.0f / _actorPathInfo.ActorDefinition.Width, 1.0f / _actorPathInfo.ActorDefinition.Height); // Preserved from initial version
-			
 			ActorSprite.Quad.S = frameSize * Global.Scale;
 			
 			ActorSprite.UV = new TRS(new Bounds2(new Vector2(defaultActionFrame.U1, defaultActionFrame.V1), new Vector2(defaultActionFrame.U2, defaultActionFrame.V2)));
@@ -892,7 +890,7 @@ namespace CreaturesAndCastles
 					_waitUntilInterrupted = true;
 				} else
 				{
-					_waitUntilTickInSeconds = _lastUpdateInSeconds + (float)currentWp.WaitTicks / _actorTicksPerSecond;
+					_waitUntilTickInSeconds = _lastUpdateInSeconds + currentWp.WaitTicks / _actorTicksPerSecond;
 				}
 				// This will kill my velocity.
 				_currentVelocity.X = 0;
@@ -1124,7 +1122,7 @@ namespace CreaturesAndCastles
 			
 			float oneMinusTrans = 1f - _shadowColorTransition;
 			// Compute the new color.
-			var r = target.R * _shadowColorTransition + (float)_sourceShadowColor.R * oneMinusTrans;
+			var r = target.R * _shadowColorTransition + _sourceShadowColor.R * oneMinusTrans;
 			var g = target.G * _shadowColorTransition + _sourceShadowColor.G * oneMinusTrans;
 			var b = target.B * _shadowColorTransition + _sourceShadowColor.B * oneMinusTrans;
 			var a = target.A * _shadowColorTransition + _sourceShadowColor.A * oneMinusTrans;

@@ -136,7 +136,7 @@ namespace CreaturesAndCastles
 			// UP is folded into NONE so that UP and NONE actions hash the same, because Equals can
 			// treat them as equal.
 			DirectionOfTravel ourDir = Direction == DirectionOfTravel.UP ? DirectionOfTravel.NONE : Direction;
-			return ((int)0xBEEF + (int)ourDir) ^ Animation.GetHashCode ();
+			return (0xBEEF + (int)ourDir) ^ Animation.GetHashCode ();
 		}
 
 		public override string ToString ()

@@ -61,7 +61,7 @@ namespace CreaturesAndCastles
 			foreach (string actorClass in actionInterestRegister.GetInterestsForAction(ActionType.Collision))
 			{
 				var actorsOfInterest = from x in _collisionMap
-									   where x.Key.ActorPathInfo.ActorClass==actorClass && (object)x.Key!=(object)interestedActor
+									   where x.Key.ActorPathInfo.ActorClass==actorClass && x.Key!=interestedActor
 									   select x.Value;
 				foreach(List<Actor> actorList in actorsOfInterest)
 				{
@@ -102,7 +102,7 @@ namespace CreaturesAndCastles
 			foreach (Actor actor in nonTransientActors)
 			{
 				var otherActors = from x in Actors
-								  where (object)x!=(object)actor
+								  where x!=actor
 							      select x;
 				RegisterActor(actor, otherActors);
 			}

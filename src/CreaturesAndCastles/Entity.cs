@@ -34,10 +34,9 @@ namespace CreaturesAndCastles
 			}
 			else
 			{
-				ActorAction Result = null;
 				DirectionBuffer.Put (action.Direction);
 				action.Direction = DirectionBuffer.GetDirection ();
-				return Result ??  action;
+				return action;
 			}
 		}
 

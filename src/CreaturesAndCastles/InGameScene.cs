@@ -513,7 +513,7 @@ namespace CreaturesAndCastles
 				
 			ActorPathInfo heroPath = ActorPathInfo.MakeActorPathInfo(_heroDefinition);
 			// The hero path is a single waypoint at the start tile.
-			heroPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)startTile.Item1, (float)startTile.Item2, 
+			heroPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(startTile.Item1, startTile.Item2, 
 				0, ActorAction.DirectionOfTravel.NONE));
 			
             _hero = (Hero)Actor.MakeActor(level, heroPath);
@@ -532,7 +532,7 @@ namespace CreaturesAndCastles
 			
 			ActorDefinitionInfo treasureDefinition = (_levels.ActorDefinitions[ActorDefinitionInfo.ActorTypeEnum.treasure]);
 			ActorPathInfo treasurePath = ActorPathInfo.MakeActorPathInfo(treasureDefinition);
-			treasurePath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)targetTile.Item1, (float)targetTile.Item2, 0, ActorAction.DirectionOfTravel.NONE));
+			treasurePath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(targetTile.Item1, targetTile.Item2, 0, ActorAction.DirectionOfTravel.NONE));
 			_treasure = Actor.MakeActor(level, treasurePath);
 						
 			_actors.Add(_treasure);
@@ -544,14 +544,14 @@ namespace CreaturesAndCastles
 				ActorPathInfo keyPath = ActorPathInfo.MakeActorPathInfo(keyDefinition);
 				// Pickups are placed 0.05 above the tile row in Y, unlike the hero, treasure and
 				// exit.
-				keyPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)keyTile.Item1, (float)keyTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
+				keyPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(keyTile.Item1, keyTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
 				Actor key = Actor.MakeActor(level, keyPath);
 			
 				_actors.Add(key);
 			}
 			ActorDefinitionInfo exitDefinition = (_levels.ActorDefinitions[ActorDefinitionInfo.ActorTypeEnum.portcullis]);
 			ActorPathInfo exitPath = ActorPathInfo.MakeActorPathInfo(exitDefinition);
-			exitPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)exitTile.Item1, (float)exitTile.Item2, 0, ActorAction.DirectionOfTravel.NONE));
+			exitPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(exitTile.Item1, exitTile.Item2, 0, ActorAction.DirectionOfTravel.NONE));
 
 			_exit = Actor.MakeActor(level, exitPath);
 			
@@ -561,7 +561,7 @@ namespace CreaturesAndCastles
 			foreach(Tuple<int,int> coinTile in coinTiles)
 			{
 				ActorPathInfo coinPath = ActorPathInfo.MakeActorPathInfo(coinDefinition);
-				coinPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)coinTile.Item1, (float)coinTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
+				coinPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(coinTile.Item1, coinTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
 				Actor coin = Actor.MakeActor(level, coinPath);
 			
 				_actors.Add(coin);
@@ -570,7 +570,7 @@ namespace CreaturesAndCastles
 			foreach(Tuple<int,int> goldTile in goldTiles)
 			{
 				ActorPathInfo trinketPath = ActorPathInfo.MakeActorPathInfo(goldTrinketDefinition);
-				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)goldTile.Item1, (float)goldTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
+				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(goldTile.Item1, goldTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
 				Actor goldTrinket = Actor.MakeActor(level, trinketPath);
 			
 				_actors.Add(goldTrinket);
@@ -579,7 +579,7 @@ namespace CreaturesAndCastles
 			foreach(Tuple<int,int> silverTile in silverTiles)
 			{
 				ActorPathInfo trinketPath = ActorPathInfo.MakeActorPathInfo(silverTrinketDefinition);
-				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)silverTile.Item1, (float)silverTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
+				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(silverTile.Item1, silverTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
 				Actor silverTrinket = Actor.MakeActor(level, trinketPath);
 			
 				_actors.Add(silverTrinket);
@@ -588,7 +588,7 @@ namespace CreaturesAndCastles
 			foreach(Tuple<int,int> bronzeTile in bronzeTiles)
 			{
 				ActorPathInfo trinketPath = ActorPathInfo.MakeActorPathInfo(bronzeTrinketDefinition);
-				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint((float)bronzeTile.Item1, (float)bronzeTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
+				trinketPath.WayPoints.Add(ActorWayPoint.MakeActorWayPoint(bronzeTile.Item1, bronzeTile.Item2 - .05f, 0, ActorAction.DirectionOfTravel.NONE));
 				Actor bronzeTrinket = Actor.MakeActor(level, trinketPath);
 			
 				_actors.Add(bronzeTrinket);
@@ -910,7 +910,6 @@ namespace CreaturesAndCastles
 			// target for goldup animation
 			var endPosition = new Vector2( _gameUIS.ImgGold.X + 25, (Global.Height - _gameUIS.ImgGold.Y) * Global.Scale);
 			
-            var posMod = new Vector2( midhandlePosition.X, midhandlePosition.Y + 32 * 4);  // arbitrary point in space above our gold piece
 					
 			AddChild(sprite);
 			sprite.RegisterDisposeOnExitRecursive();
@@ -952,7 +951,7 @@ namespace CreaturesAndCastles
 				    sprite.Position = new Vector2(sprite.Position.X, sprite.Position.Y + 1); // rule of thumb; the smaller the object, the slower it appears on screen given the same rate-of-change; this graphic is 31 pixels small
 					if(sprite.Color.A >= 1)
 					{
-						sprite.Color = new Vector4(1.0f, ((float)170.0f/255.0f), 0.0f, 1.0f);
+						sprite.Color = new Vector4(1.0f, (170.0f/255.0f), 0.0f, 1.0f);
 						goUp = false;
 					}					
 				} else {
@@ -1054,8 +1053,8 @@ namespace CreaturesAndCastles
 							ActorAction.DirectionOfTravel.NONE));
 					} else {
 						// Only after he has stopped moving
-						if( System.Math.Abs(_hero.X - exit.X) < (float)0.05f && 
-							System.Math.Abs(_hero.Y - exit.YCenter) < (float)0.05f &&
+						if( System.Math.Abs(_hero.X - exit.X) < 0.05f && 
+							System.Math.Abs(_hero.Y - exit.YCenter) < 0.05f &&
 							!_hero.IsMoving)
 						{
 							// And while we're in this state 

@@ -537,8 +537,8 @@ namespace CreaturesAndCastles
 				
 			ClipLineAgainstY(ref x1, ref y1, ref x2, ref y2, rectTop, rectBottom);
 			
-			float minX = Math.Min((float)x1,(float)x2);
-			float maxX = Math.Max((float)x1,(float)x2);
+			float minX = Math.Min(x1,x2);
+			float maxX = Math.Max(x1,x2);
 			
 			// Clamped so lines reaching past the map edge only test existing columns.
 			int sTile = Math.Max(0, (int)Math.Floor(minX/(float)_tileSizeInPixels));

@@ -38,9 +38,7 @@ namespace CreaturesAndCastles
 
         protected override ActorAction GetCurrentAction()
         {
-            ActorAction action = base.GetCurrentAction();
-
-            return action;
+            return base.GetCurrentAction();
         }
 
         protected override void UpdateAnimation(float gameTime)

@@ -20,8 +20,8 @@ namespace CreaturesAndCastles
             Single Radius2
         )
         {
-            Single tmpC = (Single) (X2 - X1);
-            Single tmpB = (Single) (Y2 - Y1);
+            Single tmpC = X2 - X1;
+            Single tmpB = Y2 - Y1;
 
             Single tmpA = Radius1 + Radius2;
 

@@ -93,20 +93,20 @@ namespace CreaturesAndCastles
 			float acceptableVariation = 1;
 			switch(direction) {
 			case ActorAction.DirectionOfTravel.UP:
-				distance = (float)Actor.Hero.YCenter-(float)YCenter;
-				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs((float)Actor.Hero.XCenter-(float)XCenter) <= acceptableVariation;
+				distance = Actor.Hero.YCenter-YCenter;
+				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs(Actor.Hero.XCenter-XCenter) <= acceptableVariation;
 				break;
 			case ActorAction.DirectionOfTravel.DOWN:
-				distance = (float)YCenter-(float)Actor.Hero.YCenter;
-				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs((float)Actor.Hero.XCenter-(float)XCenter) <= acceptableVariation;
+				distance = YCenter-Actor.Hero.YCenter;
+				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs(Actor.Hero.XCenter-XCenter) <= acceptableVariation;
 				break;
 			case ActorAction.DirectionOfTravel.LEFT:
-				distance = (float)XCenter-(float)Actor.Hero.XCenter;
-				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs((float)Actor.Hero.YCenter-(float)YCenter) <= acceptableVariation;
+				distance = XCenter-Actor.Hero.XCenter;
+				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs(Actor.Hero.YCenter-YCenter) <= acceptableVariation;
 				break;
 			case ActorAction.DirectionOfTravel.RIGHT:
-				distance = (float)Actor.Hero.XCenter-(float)XCenter;
-				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs((float)Actor.Hero.YCenter-(float)YCenter) <= acceptableVariation;
+				distance = Actor.Hero.XCenter-XCenter;
+				isInLineAndInRange = distance > 0 && distance <= lookAheadDistance && Math.Abs(Actor.Hero.YCenter-YCenter) <= acceptableVariation;
 				break;
 			}
 			
