@@ -73,7 +73,7 @@ namespace CreaturesAndCastles
 			Songs[1] = new Bgm("/Application/Content/Audio/Music/medieval.mp3");
 			Songs[2] = new Bgm("/Application/Content/Audio/Music/darkcastle.mp3");
 			SongPlayer = Songs[0].CreatePlayer();
-			CurrentSong = 0;
+			CurrentSong = (int)AssetList.Music.Index.MainTheme;
 			SongPlayer.Volume = MasterVolume * MusicVolume;
 			SongPlayer.Play();
 			// Looping is off so the end of a track reaches the Stopped check in the main loop,
@@ -114,7 +114,7 @@ namespace CreaturesAndCastles
 					}
 					else
 					{
-						CurrentSong = 0;
+						CurrentSong = (int)AssetList.Music.Index.MainTheme;
 					}
 					SongChanged = true;
 				}

@@ -17,7 +17,7 @@ namespace CreaturesAndCastles
 
 			sprite.UV = new Sce.PlayStation.HighLevel.GameEngine2D.Base.TRS(new Bounds2(new Vector2(u1, v1), new Vector2(u2, v2)));
 						
-			float gameWidth = 960 * Director.Instance.GL.Context.Screen.Height / 640f;
+			float gameWidth = Global.VirtualScreenWidth * Director.Instance.GL.Context.Screen.Height / 640f;
 			float originX = (Director.Instance.GL.Context.Screen.Width - gameWidth) / 2f;
 			
 			sprite.Position = new Vector2(originX + (int)x * width, (Director.Instance.GL.Context.Screen.Height - height) - ((int)y * height));
@@ -38,7 +38,7 @@ namespace CreaturesAndCastles
 			
 			sprite.UV = new Sce.PlayStation.HighLevel.GameEngine2D.Base.TRS(new Bounds2(new Vector2(u1, v1), new Vector2(u2, v2)));
 						
-			float gameWidth = 960 * Director.Instance.GL.Context.Screen.Height / 640f;
+			float gameWidth = Global.VirtualScreenWidth * Director.Instance.GL.Context.Screen.Height / 640f;
 			float originX = (Director.Instance.GL.Context.Screen.Width - gameWidth) / 2f;
 			
 			sprite.Position = new Vector2(originX + (int)x * width, (Director.Instance.GL.Context.Screen.Height - height) - ((int)y * height));

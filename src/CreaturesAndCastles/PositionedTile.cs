@@ -23,7 +23,7 @@ namespace CreaturesAndCastles
 		public PositionedTile(float X, float Y, float Z, float Width, float Height, TileInfo Tile)
 		{
 			// Scale relative to the screen height
-			float fZoom = Director.Instance.GL.Context.Screen.Height / 640.0f;
+			float fZoom = Global.Scale;
 
 			// Store all the values in this instance
 			_tileInfo = Tile;
