@@ -1251,8 +1251,8 @@ namespace CreaturesAndCastles
 		/// </summary>
 		protected int PreviousWayPointIndex {
 			get {
-				int pvIndex = CurrentWaypointIndex - 1;
-				return pvIndex < 0 ? _actorPathInfo.WayPoints.Count - 1 : pvIndex;
+				int previousIndex = CurrentWaypointIndex - 1;
+				return previousIndex < 0 ? _actorPathInfo.WayPoints.Count - 1 : previousIndex;
 			}
 		}
 		

@@ -527,8 +527,8 @@ namespace CreaturesAndCastles
 			
 			_actors.Add(_hero);
 			
-			var traversableTags = _currentLevel.GetTagMapForCondition("traversable", "false");
-			_hero.SetCollisionMap(traversableTags);
+			var collisionMap = _currentLevel.GetTagMapForCondition("traversable", "false");
+			_hero.SetCollisionMap(collisionMap);
 			
 			ActorDefinitionInfo treasureDefinition = (_levels.ActorDefinitions[ActorDefinitionInfo.ActorTypeEnum.treasure]);
 			ActorPathInfo treasurePath = ActorPathInfo.MakeActorPathInfo(treasureDefinition);

@@ -55,8 +55,8 @@ namespace CreaturesAndCastles
 			}
 		}
 		bool _initialized = false;
-		int[]  _mousePathX = new int[1024];
-		int[]  _mousePathY = new int[1024];
+		int[]  _pathX = new int[1024];
+		int[]  _pathY = new int[1024];
 		
 	    public LevelNavigator(bool[,] CollisionMap, int tileSizeInPixels)
 	    {
@@ -780,26 +780,26 @@ namespace CreaturesAndCastles
 		{
 			if (_initialized)
 			{
-				_mousePathX[0] = (int)(StartX*_tileSizeInPixels);
-				_mousePathY[0] = (int)(StartY*_tileSizeInPixels);
-				_mousePathX[1] = (int)(TargetX*_tileSizeInPixels);
-				_mousePathY[1] = (int)(TargetY*_tileSizeInPixels);
+				_pathX[0] = (int)(StartX*_tileSizeInPixels);
+				_pathY[0] = (int)(StartY*_tileSizeInPixels);
+				_pathX[1] = (int)(TargetX*_tileSizeInPixels);
+				_pathY[1] = (int)(TargetY*_tileSizeInPixels);
 			
 				int finalVectors = 2;
-				if (ClipPointToAllowedRegion(ref _mousePathX[1], ref _mousePathY[1]))
+				if (ClipPointToAllowedRegion(ref _pathX[1], ref _pathY[1]))
 				{
-					bool collided = CheckLineForCollision(_mousePathX[0],_mousePathY[0],_mousePathX[1],_mousePathY[1]);
+					bool collided = CheckLineForCollision(_pathX[0],_pathY[0],_pathX[1],_pathY[1]);
 					if (collided)
 					{
 						//Find a path now
-						bool pathFound = FindPath(_mousePathX[0],_mousePathY[0],_mousePathX[1],_mousePathY[1],_mousePathX, _mousePathY, ref finalVectors);
+						bool pathFound = FindPath(_pathX[0],_pathY[0],_pathX[1],_pathY[1],_pathX, _pathY, ref finalVectors);
 					
 						if (pathFound)
 						{
 							for (int i=0;i<finalVectors;i++)
 							{
 								
-								yield return new Vector2((float)_mousePathX[i]/(float)_tileSizeInPixels,(float)_mousePathY[i]/(float)_tileSizeInPixels);
+								yield return new Vector2((float)_pathX[i]/(float)_tileSizeInPixels,(float)_pathY[i]/(float)_tileSizeInPixels);
 							}
 						}
 					}
@@ -819,7 +819,7 @@ namespace CreaturesAndCastles
 	    /// </remarks>
 		public IEnumerable<Vector2> Route(float StartX, float StartY, float TargetX, float TargetY, ref float totalPathLength)
 		{
-			// Materialised because RouteInternal shares the _mousePath buffers across calls.
+			// Materialised because RouteInternal shares the _pathX and _pathY buffers across calls.
 			Vector2[] arr = RouteInternal(StartX, StartY, TargetX, TargetY).ToArray();
 			List<Vector2> returnable = new List<Vector2>();
 			if (arr.Length > 0)

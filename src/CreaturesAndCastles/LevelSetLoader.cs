@@ -746,8 +746,8 @@ namespace CreaturesAndCastles
 
 		private static void BuildNavigationMap(LevelSet levelSet, LevelInfo level)
 		{
-			bool[,] traverseabilityMap = level.GetTagMapForCondition("traversable", "false");
-			level.Navigator = new LevelNavigator(traverseabilityMap, levelSet.LevelTileSizeInPixels);
+			bool[,] collisionMap = level.GetTagMapForCondition("traversable", "false");
+			level.Navigator = new LevelNavigator(collisionMap, levelSet.LevelTileSizeInPixels);
 		}
 
 		private static void LoadLevelIds(LevelSet levelSet, XmlNode levelSetNode)

@@ -20,14 +20,14 @@ namespace CreaturesAndCastles
             Single Radius2
         )
         {
-            Single tmpC = X2 - X1;
-            Single tmpB = Y2 - Y1;
+            Single distanceX = X2 - X1;
+            Single distanceY = Y2 - Y1;
 
-            Single tmpA = Radius1 + Radius2;
+            Single radiusSum = Radius1 + Radius2;
 
             // Compares squared distances to avoid a square root; touching circles are not counted
             // as colliding.
-            return ((tmpC*tmpC) + (tmpB*tmpB)) < (tmpA*tmpA);
+            return ((distanceX*distanceX) + (distanceY*distanceY)) < (radiusSum*radiusSum);
         }
 
         /// <summary>
