@@ -88,26 +88,26 @@ namespace CCUI
 				
 				default:
 				{
-                    var finalPosition001 = new SlideInEffect();
-                    finalPosition001.Widget = _imageTitle;
-                    finalPosition001.MoveDirection = FourWayDirection.Down;
-                    finalPosition001.Start();
-                    var finalPosition002 = new SlideInEffect();
-                    finalPosition002.Widget = ImageBox_1;
-                    finalPosition002.MoveDirection = FourWayDirection.Up;
-                    finalPosition002.Start();
-                    var finalPosition003 = new SlideInEffect();
-                    finalPosition003.Widget = _imageChoose;
-                    finalPosition003.MoveDirection = FourWayDirection.Up;
-                    finalPosition003.Start();
-                    var finalPosition004 = new SlideInEffect();
-                    finalPosition004.Widget = _buttonFemale;
-                    finalPosition004.MoveDirection = FourWayDirection.Left;
-                    finalPosition004.Start();
-                    var finalPosition005 = new SlideInEffect();
-                    finalPosition005.Widget = _buttonMale;
-                    finalPosition005.MoveDirection = FourWayDirection.Right;
-                    finalPosition005.Start();
+                    var effectTitle = new SlideInEffect();
+                    effectTitle.Widget = _imageTitle;
+                    effectTitle.MoveDirection = FourWayDirection.Down;
+                    effectTitle.Start();
+                    var effectLogo = new SlideInEffect();
+                    effectLogo.Widget = ImageBox_1;
+                    effectLogo.MoveDirection = FourWayDirection.Up;
+                    effectLogo.Start();
+                    var effectChoose = new SlideInEffect();
+                    effectChoose.Widget = _imageChoose;
+                    effectChoose.MoveDirection = FourWayDirection.Up;
+                    effectChoose.Start();
+                    var effectFemale = new SlideInEffect();
+                    effectFemale.Widget = _buttonFemale;
+                    effectFemale.MoveDirection = FourWayDirection.Left;
+                    effectFemale.Start();
+                    var effectMale = new SlideInEffect();
+                    effectMale.Widget = _buttonMale;
+                    effectMale.MoveDirection = FourWayDirection.Right;
+                    effectMale.Start();
 					break;
 				}
 			}

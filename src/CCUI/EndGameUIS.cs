@@ -46,9 +46,9 @@ namespace CCUI
 			this._imgVictoryGold.Name = "_imgVictoryGold";
 			this._imgText = new ImageBox();
 			this._imgText.Name = "_imgText";
-			((ContainerWidget)this.RootWidget).AddChildLast(this.Panel_1);
-			((ContainerWidget)this.RootWidget).AddChildLast(this._imgVictoryGold);
-			((ContainerWidget)this.RootWidget).AddChildLast(this._imgText);
+			this.RootWidget.AddChildLast(this.Panel_1);
+			this.RootWidget.AddChildLast(this._imgVictoryGold);
+			this.RootWidget.AddChildLast(this._imgText);
 			this.Transition=new Sce.PlayStation.HighLevel.UI.CrossFadeTransition();
 			
 			this.Panel_1.BackgroundColor = new UIColor(0.600000f, 0.600000f, 0.600000f, 1.000000f);
@@ -65,8 +65,7 @@ namespace CCUI
 		
 		public void SetWidgetLayout(LayoutOrientation orientation)
 		{
-			LayoutOrientation _loc_2 = orientation;
-			if (_loc_2 == LayoutOrientation.Vertical)
+			if (orientation == LayoutOrientation.Vertical)
 			{
 				this.DesignWidth = 544f;
 				this.DesignHeight = 960f;
@@ -111,8 +110,7 @@ namespace CCUI
 		
 		private void onShowing(object sender, EventArgs e)
 		{
-			LayoutOrientation _loc_3 = this._currentLayoutOrientation;
-			if (_loc_3 == LayoutOrientation.Vertical)
+			if (this._currentLayoutOrientation == LayoutOrientation.Vertical)
 			{
 				return;
 			}
@@ -120,8 +118,7 @@ namespace CCUI
 		
 		private void onShown(object sender, EventArgs e)
 		{
-			LayoutOrientation _loc_3 = this._currentLayoutOrientation;
-			if (_loc_3 == LayoutOrientation.Vertical)
+			if (this._currentLayoutOrientation == LayoutOrientation.Vertical)
 			{
 				return;
 			}

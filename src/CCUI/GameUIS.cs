@@ -2380,10 +2380,7 @@ namespace CCUI
 				w.Visible = true;
 			}
 			
-			CreaturesAndCastles.LevelSetSaveInfo info = CreaturesAndCastles.CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[CreaturesAndCastles.Global.Medieval?0:1];
-			
-			// RestartGame returns the summary shown on this panel. The info read just above is not
-			// used for the labels.
+			// RestartGame returns the summary shown on this panel.
 			CreaturesAndCastles.GameRestartInfo restartInfo = CreaturesAndCastles.CreaturesAndCastlesGameSettings.RestartGame(CreaturesAndCastles.Global.Medieval?0:1);
 			
 			_lblTotalGold.Text = string.Format("Total gold collected: {0}", restartInfo.TotalGoldCount);

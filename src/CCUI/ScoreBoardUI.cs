@@ -370,11 +370,11 @@ public  ScoreBoardUI()
             // Initialize widget
             InitializeWidget();
             // Custom fonts replace the system fonts set in InitializeWidget, so their sizes win.
-            UIFont _font = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 36, FontStyle.Regular);
-            this.Label_1.Font = _font;
-            this.Label_2.Font = _font;
-            this.Label_3.Font = _font;
-            this.typePopup.Font = _font;
+            UIFont font = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 36, FontStyle.Regular);
+            this.Label_1.Font = font;
+            this.Label_2.Font = font;
+            this.Label_3.Font = font;
+            this.typePopup.Font = font;
             
             // Only the first frame of a touch on the back button pops the scene.
             this._btnBack.TouchEventReceived += delegate(object sender, TouchEventArgs e)
@@ -385,11 +385,11 @@ public  ScoreBoardUI()
             };
             
             
-            UIFont _font2 = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 24, FontStyle.Regular);
-            this.connectionText.Font = _font2;
+            UIFont connectionFont = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 24, FontStyle.Regular);
+            this.connectionText.Font = connectionFont;
             
-            UIFont _fontTitle = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 48, FontStyle.Regular);
-            this._lblTitle.Font = _fontTitle;
+            UIFont titleFont = new UIFont("/Application/Content/Fonts/CrashLandingBB.ttf", 48, FontStyle.Regular);
+            this._lblTitle.Font = titleFont;
             // The title follows the game mode at construction; switching mode later doesn't change
             // it.
             this._lblTitle.Text = CreaturesAndCastles.Global.Medieval ? "Medieval Scores" : "Dark Castle Scores";
@@ -397,12 +397,12 @@ public  ScoreBoardUI()
             this.listPanel.SetListItemUpdater(ListItemUpdater);
             
             // Starts with an empty section so nothing is drawn before data arrives.
-            ListSectionCollection nsections = new ListSectionCollection()
+            ListSectionCollection sections = new ListSectionCollection()
             {
                 new ListSection("",0)
             };
         
-            this.listPanel.Sections = nsections;
+            this.listPanel.Sections = sections;
             	
         	listPanel.ShowItemBorder = false;
         	listPanel.ShowSection = false;
@@ -454,12 +454,12 @@ public  ScoreBoardUI()
                     return;
                 items = friendScoreboardData.GetScoreCount(GetCorrectScoreBoardToken(), "f");
             }
-            ListSectionCollection nsections = new ListSectionCollection()
+            ListSectionCollection sections = new ListSectionCollection()
             {
                 new ListSection("",items)
             };
         
-            this.listPanel.Sections = nsections;
+            this.listPanel.Sections = sections;
             this.listPanel.UpdateItems();
         }
         
@@ -561,12 +561,12 @@ public  ScoreBoardUI()
             if( typePopup.SelectedIndex > 0 )
             {
                 int items = scoreboardData.GetScoreCount(GetCorrectScoreBoardToken(), typePopup.SelectedIndex.ToString());
-            	ListSectionCollection nsections = new ListSectionCollection()
+            	ListSectionCollection sections = new ListSectionCollection()
             	{
             	    new ListSection("",items)
             	};
         	
-            	this.listPanel.Sections = nsections;
+            	this.listPanel.Sections = sections;
             	this.listPanel.UpdateItems();
             }
         }

@@ -807,13 +807,13 @@ namespace CCUI
 				// here.
 				if(Director.Instance.CurrentScene.GetType() == typeof(CreaturesAndCastles.InGameScene))
 				{
-					CreaturesAndCastles.InGameScene tmpInGameScene = Director.Instance.CurrentScene as CreaturesAndCastles.InGameScene;
+					CreaturesAndCastles.InGameScene inGameScene = Director.Instance.CurrentScene as CreaturesAndCastles.InGameScene;
 					
 					// Restoring the state saved before the pause lets the level continue.
 					// IgnoreTouch stops the touch that pressed Done from also being handled by the
 					// level.
-					tmpInGameScene.CurrentLevelState = tmpInGameScene.PreviousLevelState;
-					tmpInGameScene.IgnoreTouch = true;
+					inGameScene.CurrentLevelState = inGameScene.PreviousLevelState;
+					inGameScene.IgnoreTouch = true;
 				}
 			};
 			
