@@ -41,7 +41,7 @@ namespace CCUI
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.CharacterSelectScene());
 			};
 
-			_buttonEgyption.TouchEventReceived += (sender, e) => {
+			_buttonDarkCastle.TouchEventReceived += (sender, e) => {
 				if(CreaturesAndCastles.Global.PreviousTouches.Count > 0) return;
 				CreaturesAndCastles.Global.Medieval = false;
 				Director.Instance.ReplaceScene(new CreaturesAndCastles.SaveSelectScene());

@@ -24,11 +24,11 @@ namespace CCUI
 		
 		private Sce.PlayStation.HighLevel.UI.Button _buttonMale;
 		
-		private Sce.PlayStation.HighLevel.UI.Button _buttonEgyption;
+		private Sce.PlayStation.HighLevel.UI.Button _buttonDarkCastle;
 		
 		private Sce.PlayStation.HighLevel.UI.Button _buttonFemale;
 		
-		private Sce.PlayStation.HighLevel.UI.ImageBox _imageEgyptName;
+		private Sce.PlayStation.HighLevel.UI.ImageBox _imageDarkCastleName;
 		
 		private Sce.PlayStation.HighLevel.UI.Button _buttonBack;
 		
@@ -57,12 +57,12 @@ namespace CCUI
 			this._imageMedievalName.Name = "_imageMedievalName";
 			this._buttonMale = new global::Sce.PlayStation.HighLevel.UI.Button();
 			this._buttonMale.Name = "_buttonMale";
-			this._buttonEgyption = new global::Sce.PlayStation.HighLevel.UI.Button();
-			this._buttonEgyption.Name = "_buttonEgyption";
+			this._buttonDarkCastle = new global::Sce.PlayStation.HighLevel.UI.Button();
+			this._buttonDarkCastle.Name = "_buttonDarkCastle";
 			this._buttonFemale = new global::Sce.PlayStation.HighLevel.UI.Button();
 			this._buttonFemale.Name = "_buttonFemale";
-			this._imageEgyptName = new global::Sce.PlayStation.HighLevel.UI.ImageBox();
-			this._imageEgyptName.Name = "_imageEgyptName";
+			this._imageDarkCastleName = new global::Sce.PlayStation.HighLevel.UI.ImageBox();
+			this._imageDarkCastleName.Name = "_imageDarkCastleName";
 			this._buttonBack = new global::Sce.PlayStation.HighLevel.UI.Button();
 			this._buttonBack.Name = "_buttonBack";
 			this._buttonSettings = new global::Sce.PlayStation.HighLevel.UI.Button();
@@ -86,9 +86,9 @@ namespace CCUI
 			this.Panel_1.AddChildLast(this._buttonMedieval);
 			this.Panel_1.AddChildLast(this._imageMedievalName);
 			this.Panel_1.AddChildLast(this._buttonMale);
-			this.Panel_1.AddChildLast(this._buttonEgyption);
+			this.Panel_1.AddChildLast(this._buttonDarkCastle);
 			this.Panel_1.AddChildLast(this._buttonFemale);
-			this.Panel_1.AddChildLast(this._imageEgyptName);
+			this.Panel_1.AddChildLast(this._imageDarkCastleName);
 			this.Panel_1.AddChildLast(this._buttonBack);
 			
 			// Set properties
@@ -119,9 +119,9 @@ namespace CCUI
 				BackgroundDisabledImage = null,
 				BackgroundNinePatchMargin = new global::Sce.PlayStation.HighLevel.UI.NinePatchMargin(42, 27, 42, 27)
 			};
-			this._buttonEgyption.IconImage = null;
-			this._buttonEgyption.Style = global::Sce.PlayStation.HighLevel.UI.ButtonStyle.Custom;
-			this._buttonEgyption.CustomImage = new global::Sce.PlayStation.HighLevel.UI.CustomButtonImageSettings ()
+			this._buttonDarkCastle.IconImage = null;
+			this._buttonDarkCastle.Style = global::Sce.PlayStation.HighLevel.UI.ButtonStyle.Custom;
+			this._buttonDarkCastle.CustomImage = new global::Sce.PlayStation.HighLevel.UI.CustomButtonImageSettings ()
 			{
 				BackgroundNormalImage = new global::Sce.PlayStation.HighLevel.UI.ImageAsset("/Application/assets/darkcastle.png"),
 				BackgroundPressedImage = new global::Sce.PlayStation.HighLevel.UI.ImageAsset("/Application/assets/darkcastle.png"),
@@ -137,8 +137,8 @@ namespace CCUI
 				BackgroundDisabledImage = null,
 				BackgroundNinePatchMargin = new global::Sce.PlayStation.HighLevel.UI.NinePatchMargin(42, 27, 42, 27)
 			};
-			this._imageEgyptName.Image = new global::Sce.PlayStation.HighLevel.UI.ImageAsset("/Application/assets/darkcastletitle.png");
-			this._imageEgyptName.ImageScaleType = global::Sce.PlayStation.HighLevel.UI.ImageScaleType.Stretch;
+			this._imageDarkCastleName.Image = new global::Sce.PlayStation.HighLevel.UI.ImageAsset("/Application/assets/darkcastletitle.png");
+			this._imageDarkCastleName.ImageScaleType = global::Sce.PlayStation.HighLevel.UI.ImageScaleType.Stretch;
 			this._buttonBack.IconImage = null;
 			this._buttonBack.Style = global::Sce.PlayStation.HighLevel.UI.ButtonStyle.Custom;
 			this._buttonBack.CustomImage = new global::Sce.PlayStation.HighLevel.UI.CustomButtonImageSettings ()
@@ -177,7 +177,7 @@ namespace CCUI
 			base.DesignHeight = 960.000f;
 			
 			// Vertical coordinates place several widgets outside the 544-wide design area, such as
-			// _buttonEgyption at x = 649 and _buttonFemale at x = 746.
+			// _buttonDarkCastle at x = 649 and _buttonFemale at x = 746.
 			this.Panel_1.SetPosition(329.000f, 122.000f);
 			this.Panel_1.SetSize(100.000f, 100.000f);
 			this.Panel_1.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
@@ -208,20 +208,20 @@ namespace CCUI
 			this._buttonMale.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
 			this._buttonMale.Visible = true;
 			
-			this._buttonEgyption.SetPosition(649.000f, 148.000f);
-			this._buttonEgyption.SetSize(214.000f, 56.000f);
-			this._buttonEgyption.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
-			this._buttonEgyption.Visible = true;
+			this._buttonDarkCastle.SetPosition(649.000f, 148.000f);
+			this._buttonDarkCastle.SetSize(214.000f, 56.000f);
+			this._buttonDarkCastle.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
+			this._buttonDarkCastle.Visible = true;
 			
 			this._buttonFemale.SetPosition(746.000f, 220.000f);
 			this._buttonFemale.SetSize(214.000f, 56.000f);
 			this._buttonFemale.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
 			this._buttonFemale.Visible = true;
 			
-			this._imageEgyptName.SetPosition(615.000f, 0.000f);
-			this._imageEgyptName.SetSize(200.000f, 200.000f);
-			this._imageEgyptName.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
-			this._imageEgyptName.Visible = true;
+			this._imageDarkCastleName.SetPosition(615.000f, 0.000f);
+			this._imageDarkCastleName.SetSize(200.000f, 200.000f);
+			this._imageDarkCastleName.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
+			this._imageDarkCastleName.Visible = true;
 			
 			this._buttonBack.SetPosition(-6.000f, 455.000f);
 			this._buttonBack.SetSize(214.000f, 56.000f);
@@ -277,10 +277,10 @@ namespace CCUI
 			
 			// From 493 with width 480 this button ends at x = 973, past the 960-wide panel, so
 			// Panel_1 cuts off its last 13 pixels.
-			this._buttonEgyption.SetPosition(493f, 0f);
-			this._buttonEgyption.SetSize(480f, 360f);
-			this._buttonEgyption.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
-			this._buttonEgyption.Visible = true;
+			this._buttonDarkCastle.SetPosition(493f, 0f);
+			this._buttonDarkCastle.SetSize(480f, 360f);
+			this._buttonDarkCastle.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
+			this._buttonDarkCastle.Visible = true;
 			
 			// The female button ends at x = 765 + 195 = 960 and y = 213 + 331 = 544, the lower
 			// right corner, mirroring the male button.
@@ -289,10 +289,10 @@ namespace CCUI
 			this._buttonFemale.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
 			this._buttonFemale.Visible = true;
 			
-			this._imageEgyptName.SetPosition(645f, 39f);
-			this._imageEgyptName.SetSize(176f, 64f);
-			this._imageEgyptName.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
-			this._imageEgyptName.Visible = true;
+			this._imageDarkCastleName.SetPosition(645f, 39f);
+			this._imageDarkCastleName.SetSize(176f, 64f);
+			this._imageDarkCastleName.Anchors = global::Sce.PlayStation.HighLevel.UI.Anchors.None;
+			this._imageDarkCastleName.Visible = true;
 			
 			this._buttonBack.SetPosition(0f, 490f);
 			this._buttonBack.SetSize(89f, 54f);

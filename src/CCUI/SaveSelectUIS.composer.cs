@@ -16,7 +16,7 @@ namespace CCUI
         private Button _buttonFemale;
         private Panel _gamePanel;
         private ImageBox _imgWoodContinue;
-        private ImageBox _imgVictoryGold;
+        private ImageBox _imgGoldContinue;
         private Label _lblGold;
         private Label _lblLevel;
         private ImageBox _imgHeart5;
@@ -91,8 +91,8 @@ namespace CCUI
             _gamePanel.Name = "_gamePanel";
             _imgWoodContinue = new ImageBox();
             _imgWoodContinue.Name = "_imgWoodContinue";
-            _imgVictoryGold = new ImageBox();
-            _imgVictoryGold.Name = "_imgVictoryGold";
+            _imgGoldContinue = new ImageBox();
+            _imgGoldContinue.Name = "_imgGoldContinue";
             _lblGold = new Label();
             _lblGold.Name = "_lblGold";
             _lblLevel = new Label();
@@ -241,7 +241,7 @@ namespace CCUI
             // Each wood texture is added before the text and hearts that sit on it. The two
             // full-size buttons are added near the end so they catch touches over the images.
             _gamePanel.AddChildLast(_imgWoodContinue);
-            _gamePanel.AddChildLast(_imgVictoryGold);
+            _gamePanel.AddChildLast(_imgGoldContinue);
             _gamePanel.AddChildLast(_lblGold);
             _gamePanel.AddChildLast(_lblLevel);
             _gamePanel.AddChildLast(_imgHeart5);
@@ -266,11 +266,11 @@ namespace CCUI
             // _imgWoodContinue
             _imgWoodContinue.Image = new ImageAsset("/Application/assets/wood-texture.jpg");
 
-            // _imgVictoryGold
-            _imgVictoryGold.Image = new ImageAsset("/Application/assets/coins.png");
+            // _imgGoldContinue
+            _imgGoldContinue.Image = new ImageAsset("/Application/assets/coins.png");
             // Stretch scales the image to fill the widget's size in the active layout, such as 42
             // by 42 in landscape.
-            _imgVictoryGold.ImageScaleType = ImageScaleType.Stretch;
+            _imgGoldContinue.ImageScaleType = ImageScaleType.Stretch;
 
             // _lblGold
             _lblGold.TextColor = new UIColor(255f / 255f, 255f / 255f, 255f / 255f, 255f / 255f);
@@ -710,10 +710,10 @@ namespace CCUI
                     _imgWoodContinue.Anchors = Anchors.None;
                     _imgWoodContinue.Visible = true;
 
-                    _imgVictoryGold.SetPosition(460, 45);
-                    _imgVictoryGold.SetSize(200, 200);
-                    _imgVictoryGold.Anchors = Anchors.None;
-                    _imgVictoryGold.Visible = true;
+                    _imgGoldContinue.SetPosition(460, 45);
+                    _imgGoldContinue.SetSize(200, 200);
+                    _imgGoldContinue.Anchors = Anchors.None;
+                    _imgGoldContinue.Visible = true;
 
                     _lblGold.SetPosition(63, 213);
                     _lblGold.SetSize(214, 36);
@@ -978,10 +978,10 @@ namespace CCUI
                     _imgWoodContinue.Anchors = Anchors.None;
                     _imgWoodContinue.Visible = true;
 
-                    _imgVictoryGold.SetPosition(175, 96);
-                    _imgVictoryGold.SetSize(42, 42);
-                    _imgVictoryGold.Anchors = Anchors.None;
-                    _imgVictoryGold.Visible = true;
+                    _imgGoldContinue.SetPosition(175, 96);
+                    _imgGoldContinue.SetSize(42, 42);
+                    _imgGoldContinue.Anchors = Anchors.None;
+                    _imgGoldContinue.Visible = true;
 
                     _lblGold.SetPosition(224, 96);
                     _lblGold.SetSize(143, 42);

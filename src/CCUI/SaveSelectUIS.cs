@@ -242,7 +242,7 @@ namespace CCUI
             if (CreaturesAndCastlesGameSettings.SaveFile.LevelSetList[Global.Medieval ? 0 : 1].TotalGoldCount == 0)
             {
                 _imgWoodContinue.Visible = false;
-                _imgVictoryGold.Visible = false;
+                _imgGoldContinue.Visible = false;
 
                 _btnContinue.Enabled = false;
                 _btnContinue.Visible = false;
